@@ -1,0 +1,109 @@
+using System;
+using System.Collections.Generic;
+
+
+namespace Tallalix.Foundation.Globalization.Holiday.HolidayCalenderFactories
+{
+    public class FrenchHolidayCalendarFactory : HolidayCalendarFactory
+    {
+        #region Instance
+
+        private static FrenchHolidayCalendarFactory _instance;
+
+        public static FrenchHolidayCalendarFactory GetInstance(int year, HolidayEventType eventType)
+        {
+            // Rebuilds only when no instance exists or the year differs. Any other call returns
+            // the existing instance as it was built.
+            if (_instance == null || year != _instance.CurrentYear)
+            {
+                _instance = new FrenchHolidayCalendarFactory(year, eventType);
+                return _instance;
+            }
+            return _instance;
+        }
+
+        #endregion
+
+        #region Constructor
+
+        private FrenchHolidayCalendarFactory(int year, HolidayEventType eventType)
+        {
+            CurrentYear = year;
+            Initialize(eventType);
+        }
+
+        #endregion
+
+        #region Other methods
+
+        public override void Initialize(HolidayEventType eventType)
+        {
+            // Replaces the list, so each Initialize starts from scratch.
+            Holidays = new List<Holiday>();
+
+            // dates with this year
+            Holidays.Add(new Holiday(true, new DateTime(CurrentYear, 1, 1), "New Year"));
+            Holidays.Add(new Holiday(true, new DateTime(CurrentYear, 5, 1), "Labor Day"));
+            Holidays.Add(new Holiday(true, new DateTime(CurrentYear, 5, 8), "Palm Sunday"));
+            Holidays.Add(new Holiday(true, new DateTime(CurrentYear, 7, 14), "French national holiday"));
+            Holidays.Add(new Holiday(true, new DateTime(CurrentYear, 8, 15), "Assumption Day"));
+            Holidays.Add(new Holiday(true, new DateTime(CurrentYear, 11, 1), "All Saints' Day"));
+            Holidays.Add(new Holiday(true, new DateTime(CurrentYear, 11, 11), "Armistice 1918"));
+            Holidays.Add(new Holiday(true, new DateTime(CurrentYear, 12, 25), "1. Christmas Day"));
+            Holidays.Add(new Holiday(true, new DateTime(CurrentYear, 12, 26), "2. Christmas Day"));
+
+            // dynamic dates with current year
+            DateTime easterSunday = GetEasterSunday();
+            Holidays.Add(new Holiday(false, easterSunday.AddDays(-2.00), "Good Friday"));
+            Holidays.Add(new Holiday(false, easterSunday.AddDays(1.00), "Easter Monday"));
+            Holidays.Add(new Holiday(false, easterSunday.AddDays(39.00), "Ascension Day"));
+            Holidays.Add(new Holiday(false, easterSunday.AddDays(50.00), "Whit Monday"));
+            
+            // Choose specific holidays set for (dependency: event type)
+            switch (eventType)
+            {
+                case HolidayEventType.Banking:
+                    break;
+
+                case HolidayEventType.Currency:
+                    break;
+
+                case HolidayEventType.Settlement:
+                    break;
+
+                case HolidayEventType.Trading:
+                    break;
+            }
+        }
+
+        /// <summary>
+        /// Easter Sunday
+        /// </summary>
+        /// <returns></returns>
+        private DateTime GetEasterSunday()
+        {
+            int tmp1, inCen;
+            // Integer arithmetic throughout; the truncating divisions are part of the formula.
+            int num = CurrentYear % 19;
+            inCen = CurrentYear / 100;
+            tmp1 = (inCen - inCen / 4 - (8 * inCen + 13) / 25 + 19 * num + 15) % 30;
+
+            int tmp2, tmp3, day;
+            // Equals tmp1, except one less when tmp1 is 29, or when tmp1 is 28 and num is above
+            // 10.
+            tmp2 = tmp1 - tmp1 / 28 * (1 - 29 / (tmp1 + 1) * ((21 - num) / 11));
+            tmp3 = (CurrentYear + CurrentYear / 4 + tmp2 + 2 - inCen + inCen / 4) % 7;
+            day = tmp2 - tmp3;
+
+            int tmp4, month;
+            // tmp4 ends up as the month number and month as the day of the month, as the DateTime
+            // call uses them. day 3 gives tmp4 = 3 and month = 31, the 31st of March. day 10 gives
+            // tmp4 = 4 and month = 10 + 28 - 31 = 7, the 7th of April.
+            tmp4 = 3 + (day + 40) / 44;
+            month = day + 28 - 31 * (tmp4 / 4);
+
+            return new DateTime(CurrentYear, tmp4, month);
+        }
+        #endregion
+    }
+}
