@@ -97,11 +97,11 @@ namespace Tallalix.Foundation.Windows.Forms
 			ThreadSafe_SetProgressBarStep(Convert.ToInt32(args.CurrentPackageSize));
 
 			System.Text.StringBuilder sb = new System.Text.StringBuilder();
-			sb.Append(Measure.ConvertBytes(args.CurrentSize, ByteFormat.KiloBytes, 2).ToString());
+			sb.Append(Measure.ConvertBytes(args.CurrentSize, ByteFormat.Kilobytes, 2).ToString());
 			sb.Append(" KB / ");
 			// _sourceFileSize is the total of all files, so the right-hand figure is for the whole
 			// job, not for the current file.
-			sb.Append(Measure.ConvertBytes(_sourceFileSize, ByteFormat.KiloBytes, 2).ToString());
+			sb.Append(Measure.ConvertBytes(_sourceFileSize, ByteFormat.Kilobytes, 2).ToString());
 			sb.Append(" KB");
 
 			ThreadSafe_SetSizeText(sb.ToString());

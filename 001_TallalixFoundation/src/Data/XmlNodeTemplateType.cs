@@ -4,7 +4,7 @@ namespace Tallalix.Foundation.Data
     /// The numeric values are fixed explicitly, so renumbering changes how any stored or compared
     /// value maps back to a kind.
     /// </summary>
-    public enum TemplateNodeType
+    public enum XmlNodeTemplateType
     {
         /// <summary>
         /// Ein Info-Node der zu Beginn des Templates steht und

@@ -1,0 +1,9 @@
+namespace Tallalix.Foundation.PluginBase
+{
+    /// <summary>
+    /// A print plug-in.
+    /// </summary>
+    public interface IPluginPrint : IPlugin
+    {
+    }
+}

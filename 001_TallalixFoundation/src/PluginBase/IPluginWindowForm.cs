@@ -1,0 +1,9 @@
+namespace Tallalix.Foundation.PluginBase
+{
+    /// <summary>
+    /// A window form plug-in.
+    /// </summary>
+    public interface IPluginWindowForm : IPlugin
+    {
+    }
+}
