@@ -108,21 +108,21 @@ namespace Tallalix.Foundation.Windows.Forms
 		}
 
 		/// <summary>
-		/// On success a move deletes the source and the dialog closes with OK. On failure only the
-		/// message is shown and the dialog stays open.
+		/// On success a move deletes the source, and after the last file of the list the dialog
+		/// closes with OK. On failure only the message is shown and the dialog stays open.
 		/// </summary>
 		private void _fs_FileCopyFinish(FileCopyFinishEventArgs args)
 		{
 			if (args.Successfull)
 			{
-				_currentFile = args.Filename;
 				_progressIsRunning = false;
 
 				ThreadSafe_SetSizeText(args.Text.ShortenString(65, StringCutPlaceholderPosition.Middle));
 				if (_moveFiles)
 				{ _fs.DeleteFile(args.Filename); }
 
-				ThreadSafe_WindowClose();
+				if (_GetFileIndex(args.Filename) == _files.Count)
+				{ ThreadSafe_WindowClose(); }
 			}
 			else
 			{
@@ -300,7 +300,7 @@ namespace Tallalix.Foundation.Windows.Forms
 		#endregion
 
 		/// <summary>
-		/// Returns the 1-based position of the first entry whose source path matches exactly,
+		/// Returns the 1-based position of the first entry whose full source path matches exactly,
 		/// including case, or -1 if none matches.
 		/// </summary>
 		Int32 _GetFileIndex(string filename)
@@ -310,7 +310,7 @@ namespace Tallalix.Foundation.Windows.Forms
 			foreach (var item in _files)
 			{
 				i++;
-				checkname = item.SourceFilename;
+				checkname = Path.GetFullPath(item.SourceFilename);
 				if (checkname == filename)
 				{ return i; }
 			}
@@ -366,6 +366,7 @@ namespace Tallalix.Foundation.Windows.Forms
 						if (targetFolder.Exists == false)
 						{ targetFolder.Create(); }
 
+						_currentFile = item.TargetFilename;
 						_fs.CopyFile(item.SourceFilename, item.TargetFilename, 750);
 					}
 					catch (Exception)
