@@ -424,8 +424,6 @@ namespace Tallalix.Foundation.Data
 
             IDataReader dr = cmd.ExecuteReader();
 
-            cmd.Connection = null;
-
             return dr;
         }
 

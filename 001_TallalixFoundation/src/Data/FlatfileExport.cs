@@ -114,10 +114,9 @@ namespace Tallalix.Foundation.Data
 				// Run through the container
 				StringBuilder val = new StringBuilder();
                 bool firstrun = true;
-                // Starting at 1 and incrementing before the check means the header row gets one
-                // fewer separator than the column count suggests; with 3 columns and 3 cells,
-                // cellcount is 4 and the header gets separators after the first two names only.
-                int columncount = 1;
+                // Counting starts at 0 for the header as for the cells, so with 3 columns and 3
+                // cells, cellcount is 4 and both rows end with a separator.
+                int columncount = 0;
                 foreach (FlatfileExportDataContainer cont in dataSource)
                 {
 

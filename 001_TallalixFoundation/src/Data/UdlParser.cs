@@ -112,8 +112,8 @@ namespace Tallalix.Foundation.Data
             fileName = UdlParser.CorrectFileName(fileName);
             if (fileName != null)
             {
-                // CorrectFileName runs again inside this call. A resolved path contains a
-                // backslash, so the second call returns it unchanged.
+                // CorrectFileName runs again inside this call. A resolved path that exists is
+                // returned unchanged by the second call.
                 ReadToConnectionStringLine(fileName);
                 return this.InternalParse();
             }
@@ -145,7 +145,7 @@ namespace Tallalix.Foundation.Data
                     // Location is the assembly file itself, so Parent is its folder and
                     // Parent.Parent is the folder above that.
                     DirectoryInfo di = new DirectoryInfo(Assembly.GetExecutingAssembly().Location);
-                    fileName = di.Parent.Parent.FullName + "\\dbconnect\\" + fileName;
+                    fileName = Path.Combine(di.Parent.Parent.FullName, "dbconnect", fileName);
                 }
                 catch (Exception)
                 {

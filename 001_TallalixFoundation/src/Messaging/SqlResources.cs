@@ -15,9 +15,9 @@ namespace Tallalix.Foundation.Messaging
          {
             // The relative path is resolved against the process working directory, not the
             // assembly folder.
-            if (File.Exists("Data\\MessagingSqlResources.xml"))
+            if (File.Exists(Path.Combine("Data", "MessagingSqlResources.xml")))
             {
-               XmlProvider provider = new XmlProvider("Data\\MessagingSqlResources.xml");
+               XmlProvider provider = new XmlProvider(Path.Combine("Data", "MessagingSqlResources.xml"));
                if (provider.IsValidXml)
                {
                   // The file is read and parsed again on every index access, with no caching.
