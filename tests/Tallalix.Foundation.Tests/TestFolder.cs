@@ -43,3 +43,24 @@ namespace Tallalix.Foundation.Tests
         }
     }
 }
+
+namespace Tallalix.Foundation.Tests
+{
+    /// <summary>
+    /// Sets the current culture of the thread until Dispose.
+    /// </summary>
+    public sealed class CultureScope : System.IDisposable
+    {
+        private readonly System.Globalization.CultureInfo _previous = System.Globalization.CultureInfo.CurrentCulture;
+
+        public CultureScope(string name)
+        {
+            System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo(name);
+        }
+
+        public void Dispose()
+        {
+            System.Globalization.CultureInfo.CurrentCulture = _previous;
+        }
+    }
+}

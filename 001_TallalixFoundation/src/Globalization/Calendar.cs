@@ -570,18 +570,18 @@ namespace Tallalix.Foundation.Globalization
             // Written out in full because this class's own name, Calendar, hides
             // System.Globalization.Calendar here.
             System.Globalization.Calendar cal = new GregorianCalendar();
-            int i = 1;
+            int i = 0;
             int day = (int)cal.GetDayOfWeek(date);
 
             date = date.AddDays(day * -1);
 
-            for (int j = 0; j <= 7; j++)
+            for (int j = 0; j < 7; j++)
             {
-                date = date.AddDays(j);
                 if (!Foundation.Globalization.Holiday.HolidayCalendar.IsHoliday(date) && !Foundation.Globalization.Holiday.HolidayCalendar.IsWeekend(date))
                 {
                     i++;
                 }
+                date = date.AddDays(1);
             }
             return i;
         }
