@@ -102,16 +102,15 @@ namespace Tallalix.Foundation.Data
 					XmlDocument xmlDoc = new XmlDocument ();
 					try
 					{
-						// Reads whatever is left in the shared buffer reader, so the answer
-						// depends on how far earlier calls have advanced it. Only the public read
-						// methods rewind the buffer afterwards, by closing it and opening it
-						// again.
+						// Reads the shared buffer reader to its end, so the buffer is rewound
+						// afterwards, by closing it and opening it again, as the read methods do.
 						xmlDoc.Load (_reader);	// validate the Xml
 					}
 					catch (Exception ex)
 					{
 						return false;
 					}
+					finally { CloseBuffer (); OpenBuffer (); }
 					return true;
 				}
 			}

@@ -305,7 +305,7 @@ namespace Tallalix.Foundation.Security
                 
                 keySize = this.mobjCryptoService.LegalKeySizes[0].MinSize;
 
-                while (key.Length * 8 > keySize)
+                while (key.Length * 8 > keySize && keySize < mobjCryptoService.LegalKeySizes[0].MaxSize)
                 {
                     keySize += mobjCryptoService.LegalKeySizes[0].SkipSize;
                 }
