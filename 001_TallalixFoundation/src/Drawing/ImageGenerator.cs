@@ -493,9 +493,9 @@ namespace Tallalix.Foundation.Drawing
                 {
                     gfx.PixelOffsetMode = PixelOffsetMode.HighQuality;
                     gfx.InterpolationMode = InterpolationMode.HighQualityBicubic;
-                    // The source rectangle starts at the crop offsets, but its width is always the
-                    // full original width and only the height is reduced by overhang.
-                    gfx.DrawImage(largeBMP, new Rectangle(0, 0, newWidth, newHeight), overSide, overTopBottom, largeBMP.Width, largeBMP.Height - overhang, GraphicsUnit.Pixel);
+                    // The source rectangle starts at the crop offsets and has the size of the
+                    // target, so the overhang is cut from the sides or from top and bottom.
+                    gfx.DrawImage(largeBMP, new Rectangle(0, 0, newWidth, newHeight), overSide, overTopBottom, newWidth, newHeight, GraphicsUnit.Pixel);
                 }
                 // The input bitmap is disposed when it was cropped; for an exact 4:3 image the
                 // same object is returned.
