@@ -101,7 +101,7 @@ namespace Tallalix.Foundation.Tests
         public void CreatesADocumentFromTemplates()
         {
             XmlDocumentTemplate tree = new XmlDocumentTemplate();
-            tree.Add(new XmlNodeTemplate(XmlNodeTemplateType.DocumentInfo, "", "", null));
+            tree.Add(new XmlNodeTemplate(XmlNodeTemplateType.DocumentInfo, "", ""));
             tree.Add(new XmlNodeTemplate(XmlNodeTemplateType.RootNode, "library", null,
                 new List<XmlAttributeTemplate> { new XmlAttributeTemplate { Name = "owner", Value = "me" } }));
             tree.Add(new XmlNodeTemplate(XmlNodeTemplateType.Node, "book", null, "id", "1"));
