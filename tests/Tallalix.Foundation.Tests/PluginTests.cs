@@ -61,6 +61,8 @@ namespace Tallalix.Foundation.Tests
             try
             {
                 new PluginProvider(AssemblyFile).DisplayPluginInfo(AssemblyFile);
+                // The library itself holds interfaces, which have no base type.
+                new PluginProvider(AssemblyFile).DisplayPluginInfo(typeof(IPlugin).Assembly.Location);
             }
             finally
             {
@@ -68,6 +70,7 @@ namespace Tallalix.Foundation.Tests
             }
             Assert.Contains("FullName: Tallalix.Foundation.Tests.LabelPrintPlugin", output.ToString());
             Assert.Contains("BaseType: Tallalix.Foundation.Tests.ReportPlugin", output.ToString());
+            Assert.Contains("FullName: Tallalix.Foundation.PluginBase.IPlugin", output.ToString());
         }
 
         [Fact]

@@ -275,7 +275,7 @@ namespace Tallalix.Foundation.PluginBase
                 Console.WriteLine("");
                 Console.WriteLine("Name: " + type.Name);
                 Console.WriteLine("AssemblyQualifiedName: " + type.AssemblyQualifiedName);
-                Console.WriteLine("BaseType: " + type.BaseType.ToString()); // has IPlugin Interface
+                Console.WriteLine("BaseType: " + type.BaseType); // has IPlugin Interface; none for an interface
                 Console.WriteLine("FullName: " + type.FullName);
                 Console.WriteLine("Namespace: " + type.Namespace);
                 Console.WriteLine("Module.FullyQualifiedName: " + type.Module.FullyQualifiedName);
