@@ -115,6 +115,8 @@ namespace Tallalix.Foundation.Windows.Forms
 		{
 			if (args.Successfull)
 			{
+				// The finished target is complete, so Cancel no longer deletes it as the current file.
+				_currentFile = null;
 				_progressIsRunning = false;
 
 				ThreadSafe_SetSizeText(args.Text.ShortenString(65, StringCutPlaceholderPosition.Middle));
