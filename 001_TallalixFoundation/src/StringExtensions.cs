@@ -41,15 +41,7 @@ namespace Tallalix.Foundation
         /// <param name="instance">The text to check.</param>
         public static bool IsNumeric(this string instance)
         {
-            if (String.IsNullOrEmpty(instance))
-                return false;
-
-            foreach (char c in instance)
-            {
-                if (c < '0' || c > '9')
-                    return false;
-            }
-            return true;
+            return !String.IsNullOrEmpty(instance) && !instance.HasForbiddenCharacters("0123456789", false);
         }
 
         /// <summary>
@@ -75,12 +67,7 @@ namespace Tallalix.Foundation
                 allowedCharacters = allowedCharacters.ToLowerInvariant();
             }
 
-            foreach (char c in instance)
-            {
-                if (allowedCharacters.IndexOf(c) < 0)
-                    return true;
-            }
-            return false;
+            return instance.CleanFromCharacters(allowedCharacters).Length > 0;
         }
 
         /// <summary>
