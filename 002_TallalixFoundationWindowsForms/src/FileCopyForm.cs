@@ -175,7 +175,7 @@ namespace Tallalix.Foundation.Windows.Forms
 		private void FileCopyForm_Shown(object sender, EventArgs e)
 		{
 			// The copy runs on its own thread so the dialog keeps painting, and every UI update
-			// from it goes through the ThreadSafe_ methods.
+			// from it goes through the ThreadSafe_ methods or Invoke.
 			Thread thr = new Thread(new ThreadStart(_StartCopy));
 			thr.Start();
 		}
@@ -348,7 +348,7 @@ namespace Tallalix.Foundation.Windows.Forms
 				// A declined overwrite skips this file and leaves the existing target untouched.
 				if (_fs.CheckFileExist(item.TargetFilename) == true)
 				{
-					if (StaticWindows.Requester("The file \"" + target.Name + "\" already exist, do you want to overwrite the file?") == System.Windows.Forms.DialogResult.Yes)
+					if ((System.Windows.Forms.DialogResult)Invoke(new Func<string, System.Windows.Forms.DialogResult>(StaticWindows.Requester), "The file \"" + target.Name + "\" already exist, do you want to overwrite the file?") == System.Windows.Forms.DialogResult.Yes)
 					{ startcopy = true; }
 					else
 					{ startcopy = false; }
@@ -376,7 +376,7 @@ namespace Tallalix.Foundation.Windows.Forms
 						// Any exception from creating the folder or copying ends up here. It is
 						// reported as a locked file, and the loop moves on to the next file.
 						_progressIsRunning = false;
-						StaticWindows.ErrorBox("File Copy Error", "The file \"" + target.Name + "\" is locked and cannot be overwriten!");
+						Invoke(new Action<string, string>(StaticWindows.ErrorBox), "File Copy Error", "The file \"" + target.Name + "\" is locked and cannot be overwriten!");
 					}
 				}
 			}
