@@ -91,7 +91,7 @@ namespace Tallalix.Foundation.Tests
         public void ConverterReadsTimestampsAndPadsNumbers()
         {
             Assert.Equal(new DateTime(2024, 3, 15, 14, 30, 5), Converter.ConvertTimestampFileNameToDateTime("20240315143005_log.txt"));
-            Assert.Equal(DateTimeHelper.Default, Converter.ConvertTimestampFileNameToDateTime("202403151430xx"));
+            Assert.Equal(DateTimeHelper.Default, Converter.ConvertTimestampFileNameToDateTime("2026xx05143015"));
             Assert.Equal("07", Converter.AddLeadingNil("7"));
             Assert.Equal("123", Converter.AddLeadingNil("123"));
         }

@@ -57,6 +57,8 @@ namespace Tallalix.Foundation.Tests
             Assert.Equal(13, holidays.Count);
             Assert.Equal(new DateTime(2024, 7, 14), holidays["French national holiday"]);
             Assert.Equal(new DateTime(2024, 4, 1), holidays["Easter Monday"]);
+            Assert.Equal(new DateTime(2024, 5, 8), holidays["Victory 1945"]);
+            Assert.Equal(HolidayEventType.Trading, FrenchHolidayCalendarFactory.GetInstance(2031, HolidayEventType.Trading).EventType);
             Assert.Equal(new DateTime(2025, 4, 21), ByName(FrenchHolidayCalendarFactory.GetInstance(2025, HolidayEventType.Banking))["Easter Monday"]);
         }
 
@@ -80,7 +82,7 @@ namespace Tallalix.Foundation.Tests
 
             Assert.Equal(5, Calendar.GetWorkingDaysInWeek(new DateTime(2024, 3, 13), GermanState.Bavaria));
             Assert.Equal(4, Calendar.GetWorkingDaysInWeek(new DateTime(2026, 12, 23), GermanState.Bavaria));
-            Assert.Equal(20, Calendar.GetWorkingDaysInMonth(new DateTime(2024, 3, 5), GermanState.Bavaria));
+            Assert.Equal(20, Calendar.GetWorkingDaysInMonth(new DateTime(2026, 4, 15), GermanState.Bavaria));
         }
     }
 }

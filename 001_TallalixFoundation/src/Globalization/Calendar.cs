@@ -597,11 +597,9 @@ namespace Tallalix.Foundation.Globalization
             System.Globalization.Calendar cal = new GregorianCalendar();
             int tage = cal.GetDaysInMonth(date.Year, date.Month); //tage im Monat
 
-            // The first 28 days are exactly four weeks and are charged a flat eight days off. Only
-            // days 29 onward are checked one by one.
-            int arbeitstage = tage - 8;
+            int arbeitstage = tage;
 
-            for (int i = 29; i <= tage; i++)
+            for (int i = 1; i <= tage; i++)
             {
                 DateTime datum = new DateTime(date.Year, date.Month, i);
                 if (Foundation.Globalization.Holiday.HolidayCalendar.IsWeekend(datum) || Foundation.Globalization.Holiday.HolidayCalendar.IsHoliday(datum))

@@ -20,11 +20,11 @@ namespace Tallalix.Foundation.Utility
 
          // The text must hold at least 14 characters, or Substring throws.
          valid = int.TryParse(text.Substring(0, 4), out year);
-         valid = int.TryParse(text.Substring(4, 2), out month);
-         valid = int.TryParse(text.Substring(6, 2), out day);
-         valid = int.TryParse(text.Substring(8, 2), out hour);
-         valid = int.TryParse(text.Substring(10, 2), out minute);
-         valid = int.TryParse(text.Substring(12, 2), out second);
+         valid &= int.TryParse(text.Substring(4, 2), out month);
+         valid &= int.TryParse(text.Substring(6, 2), out day);
+         valid &= int.TryParse(text.Substring(8, 2), out hour);
+         valid &= int.TryParse(text.Substring(10, 2), out minute);
+         valid &= int.TryParse(text.Substring(12, 2), out second);
 
          if (valid)
          {

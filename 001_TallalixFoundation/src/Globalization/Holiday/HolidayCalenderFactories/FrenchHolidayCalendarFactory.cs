@@ -38,13 +38,14 @@ namespace Tallalix.Foundation.Globalization.Holiday.HolidayCalenderFactories
 
         public override void Initialize(HolidayEventType eventType)
         {
+            EventType = eventType;
             // Replaces the list, so each Initialize starts from scratch.
             Holidays = new List<Holiday>();
 
             // dates with this year
             Holidays.Add(new Holiday(true, new DateTime(CurrentYear, 1, 1), "New Year"));
             Holidays.Add(new Holiday(true, new DateTime(CurrentYear, 5, 1), "Labor Day"));
-            Holidays.Add(new Holiday(true, new DateTime(CurrentYear, 5, 8), "Palm Sunday"));
+            Holidays.Add(new Holiday(true, new DateTime(CurrentYear, 5, 8), "Victory 1945"));
             Holidays.Add(new Holiday(true, new DateTime(CurrentYear, 7, 14), "French national holiday"));
             Holidays.Add(new Holiday(true, new DateTime(CurrentYear, 8, 15), "Assumption Day"));
             Holidays.Add(new Holiday(true, new DateTime(CurrentYear, 11, 1), "All Saints' Day"));
