@@ -88,6 +88,12 @@ namespace Tallalix.Foundation.Tests
 
                 Assert.Equal(1, dal.ExecuteUpdate(ds, "dal_items"));
                 Assert.Equal("changed", dal.ExecuteScalar("SELECT name FROM dal_items WHERE id = 1", CommandType.Text));
+
+                // A data set table named like the database table.
+                ds.Tables[0].TableName = "dal_items";
+                ds.Tables[0].Rows[0]["name"] = "renamed";
+                Assert.Equal(1, dal.ExecuteUpdate(ds, "dal_items"));
+                Assert.Equal("renamed", dal.ExecuteScalar("SELECT name FROM dal_items WHERE id = 1", CommandType.Text));
             }
         }
 
@@ -109,6 +115,31 @@ namespace Tallalix.Foundation.Tests
                 DataSet ds = dal.ExecuteQuery("SELECT name FROM dal_items");
                 Assert.Equal("kept", Assert.Single(ds.Tables[0].Rows.Cast<DataRow>())["name"]);
             }
+        }
+
+        [Fact]
+        public void DalKeepsTwoDatabasesApartInOneTransaction()
+        {
+            using (DAL dal = DAL.FromConfiguration("TallalixTest"))
+            using (DAL other = DAL.FromConnectionString("Driver={mySQL};Server=localhost;Database=information_schema;Uid=tallalix;Pwd=tallalix"))
+            using (TransactionScope scope = new TransactionScope())
+            {
+                Assert.Equal("tallalix_test", dal.ExecuteScalar("SELECT DATABASE()", CommandType.Text));
+                Assert.Equal("information_schema", other.ExecuteScalar("SELECT DATABASE()", CommandType.Text));
+            }
+        }
+
+        [Fact]
+        public void CommandTimeoutInSecondsEndsALongQuery()
+        {
+            using (DAL dal = DAL.FromConfiguration("TallalixTest"))
+            {
+                dal.CommandTimeoutInSeconds = 1;
+                Assert.ThrowsAny<DbException>(() => dal.ExecuteScalar("SELECT SLEEP(3)", CommandType.Text));
+            }
+            SimpleDAL simple = new SimpleDAL(UdlParser.ParseConnectionString(ConnectionString));
+            simple.CommandTimeoutInSeconds = 1;
+            Assert.ThrowsAny<DbException>(() => simple.ExecuteScalar("SELECT SLEEP(3)", CommandType.Text));
         }
 
         [Fact]
@@ -145,9 +176,13 @@ namespace Tallalix.Foundation.Tests
             Assert.Equal(2, dal.ExecuteQuery("SELECT * FROM dal_items").Tables[0].Rows.Count);
             Assert.Equal("two", dal.ExecuteScalar("SELECT name FROM dal_items WHERE id = 2", CommandType.Text));
 
-            // The reader overloads do not open the connection themselves.
+            // The reader overloads do not open the connection themselves; the other calls keep
+            // the caller's open connection open.
             Assert.True(dal.OpenConnection());
             Assert.False(dal.OpenConnection());
+            Assert.Equal(1, dal.ExecuteNonQuery("INSERT INTO dal_items (id, name) VALUES (3, 'three')"));
+            Assert.Equal(3, dal.ExecuteQuery("SELECT * FROM dal_items").Tables[0].Rows.Count);
+            Assert.Equal("three", dal.ExecuteScalar("SELECT name FROM dal_items WHERE id = 3", CommandType.Text));
             using (IDataReader reader = dal.ExecuteQueryForDataReader("SELECT name FROM dal_items ORDER BY id", CommandType.Text))
             {
                 Assert.True(reader.Read());
@@ -156,6 +191,7 @@ namespace Tallalix.Foundation.Tests
             dal.CloseConnection();
 
             DataSet ds = dal.ExecuteQuery("SELECT * FROM dal_items");
+            ds.Tables[0].TableName = "dal_items";
             ds.Tables[0].Rows[0]["name"] = "changed";
             Assert.Equal(1, dal.ExecuteUpdate(ds, "dal_items"));
             using (DataTableReader reader = dal.ExecuteQueryForDataTableReader("SELECT name FROM dal_items WHERE id = 1", CommandType.Text))

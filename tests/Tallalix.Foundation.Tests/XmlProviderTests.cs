@@ -39,8 +39,9 @@ namespace Tallalix.Foundation.Tests
             Assert.Equal("Hello", provider.ReadAttributedTree("tree", "type", "t1", "label"));
             Assert.True(provider.CheckTagExist("group"));
             Assert.False(provider.CheckTagExist("missing"));
-            Assert.True(provider.CheckAttributeExist("groups", "name", "second"));
-            Assert.False(provider.CheckAttributeExist("groups", "name", "third"));
+            Assert.True(provider.CheckAttributeExist("group", "name", "first"));
+            Assert.True(provider.CheckAttributeExist("group", "name", "second"));
+            Assert.False(provider.CheckAttributeExist("groups", "name", "second"));
         }
 
         [Fact]
@@ -53,6 +54,17 @@ namespace Tallalix.Foundation.Tests
                 AssertReads(new XmlProvider(file));
             }
             AssertReads(new XmlProvider(Document, BufferMode.ForReading));
+        }
+
+        [Fact]
+        public void ReadsEmptyElementsAndAttributedTreesByName()
+        {
+            XmlProvider provider = new XmlProvider("<root><list><v>a</v><v/></list><tree type=\"t0\"><label>no</label></tree>"
+                + "<other type=\"t2\"><label>wrong</label></other><tree type=\"t2\"><label lang=\"de\">Hallo</label></tree></root>", BufferMode.ForReading);
+            Assert.Equal(new[] { "a", "" }, provider.ReadTagList("list", "v"));
+            Assert.Equal("Hallo", provider.ReadAttributedTree("tree", "type", "t2", "label"));
+
+            new XmlProvider("<root/>", BufferMode.ForCreating).CloseBuffer();
         }
 
         [Fact]

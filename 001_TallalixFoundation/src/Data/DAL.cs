@@ -100,6 +100,10 @@ namespace Tallalix.Foundation.Data
             }
         }
 
+        /// <summary>
+        /// Liefert oder setzt den Timeoutwert für die Ausführung von
+        /// Befehlen in Millisekunden.
+        /// </summary>
         public int CommandTimeout
         {
             get
@@ -167,7 +171,10 @@ namespace Tallalix.Foundation.Data
                 }
                 else
                 {
-                    return _transConnections.ContainsKey(trans);
+                    lock (_transConnections)
+                    {
+                        return _transConnections.ContainsKey(TransKey(trans));
+                    }
                 }
             }
         }
@@ -199,7 +206,7 @@ namespace Tallalix.Foundation.Data
                 DbConnection con = null;
                 lock (_transConnections)
                 {
-                    if (_transConnections.TryGetValue(trans, out con))
+                    if (_transConnections.TryGetValue(TransKey(trans), out con))
                     {
                         state = false;
                     }
@@ -210,7 +217,7 @@ namespace Tallalix.Foundation.Data
 
                         trans.TransactionCompleted += new TransactionCompletedEventHandler(trans_TransactionCompleted);
 
-                        _transConnections.Add(trans, con);
+                        _transConnections.Add(TransKey(trans), con);
 
                         state = false;
                     }
@@ -246,12 +253,16 @@ namespace Tallalix.Foundation.Data
         {
             lock (_transConnections)
             {
-                DbConnection con = _transConnections[e.Transaction];
+                // A connection that was closed before the transaction ended has already been
+                // removed by con_StateChange.
+                DbConnection con;
+                if (!_transConnections.TryGetValue(TransKey(e.Transaction), out con))
+                    return;
                 con.StateChange -= new StateChangeEventHandler(con_StateChange);
                 
                 con.Close();
 
-                _transConnections.Remove(e.Transaction);
+                _transConnections.Remove(TransKey(e.Transaction));
             }
         }
 
@@ -283,8 +294,8 @@ namespace Tallalix.Foundation.Data
             bool closeCon = OpenConnection();
             
             cmd.Connection = this.GetConnection();
-            if(_commandTimeout > 0)
-                cmd.CommandTimeout = _commandTimeout;
+            if (CommandTimeoutInSeconds > 0)
+                cmd.CommandTimeout = CommandTimeoutInSeconds;
             else
                 cmd.CommandTimeout = 60;
             int numRows = cmd.ExecuteNonQuery();
@@ -375,8 +386,8 @@ namespace Tallalix.Foundation.Data
             IDbCommand cmd = CreateCommand();
             cmd.Connection = this.GetConnection();
             cmd.CommandText = query;
-            if(_commandTimeout > 0)
-                cmd.CommandTimeout = _commandTimeout;
+            if (CommandTimeoutInSeconds > 0)
+                cmd.CommandTimeout = CommandTimeoutInSeconds;
             else
                 cmd.CommandTimeout = 60;
             cmd.CommandType = cmdType;
@@ -415,8 +426,8 @@ namespace Tallalix.Foundation.Data
                 throw new InvalidOperationException("Database connection not available.");
             }
 
-            if (_commandTimeout > 0)
-                cmd.CommandTimeout = _commandTimeout;
+            if (CommandTimeoutInSeconds > 0)
+                cmd.CommandTimeout = CommandTimeoutInSeconds;
             else
                 cmd.CommandTimeout = 60;
 
@@ -480,8 +491,8 @@ namespace Tallalix.Foundation.Data
 
             bool closeCon = OpenConnection();
 
-            if (_commandTimeout > 0)
-                cmd.CommandTimeout = _commandTimeout;
+            if (CommandTimeoutInSeconds > 0)
+                cmd.CommandTimeout = CommandTimeoutInSeconds;
             else
                 cmd.CommandTimeout = 60;
 
@@ -527,8 +538,8 @@ namespace Tallalix.Foundation.Data
             IDbCommand cmd = this.CreateCommand();
             cmd.CommandText = query;
 
-            if (_commandTimeout > 0)
-                cmd.CommandTimeout = _commandTimeout;
+            if (CommandTimeoutInSeconds > 0)
+                cmd.CommandTimeout = CommandTimeoutInSeconds;
             else
                 cmd.CommandTimeout = 60;
 
@@ -574,8 +585,8 @@ namespace Tallalix.Foundation.Data
             Object returnValue;
             bool closeCon = OpenConnection();
 
-            if (_commandTimeout > 0)
-                cmd.CommandTimeout = _commandTimeout;
+            if (CommandTimeoutInSeconds > 0)
+                cmd.CommandTimeout = CommandTimeoutInSeconds;
             else
                 cmd.CommandTimeout = 60;
             
@@ -653,7 +664,8 @@ namespace Tallalix.Foundation.Data
             
             builder.DataAdapter = da;
             da.UpdateCommand = builder.GetUpdateCommand();
-            numRows = da.Update(data);
+            // A data set table named like the database table is updated by that name.
+            numRows = data.Tables.Contains(table) ? da.Update(data, table) : da.Update(data);
             
             if(closeCon)
                 CloseConnection();
@@ -698,7 +710,10 @@ namespace Tallalix.Foundation.Data
             else
             {
                 DbConnection con = null;
-                _transConnections.TryGetValue(trans, out con);
+                lock (_transConnections)
+                {
+                    _transConnections.TryGetValue(TransKey(trans), out con);
+                }
                 return con;
             }
         }
@@ -732,10 +747,19 @@ namespace Tallalix.Foundation.Data
 
 
         /// <summary>
+        /// Liefert den Schlüssel der Verbindung in der Transaktion. Er enthält die Verbindungszeichenfolge,
+        /// damit zwei Datenbanken in derselben Transaktion nicht dieselbe Verbindung benutzen.
+        /// </summary>
+        private Tuple<Transaction, string> TransKey(Transaction trans)
+        {
+            return Tuple.Create(trans, _settings.ConnectionString);
+        }
+
+        /// <summary>
         /// Transaktionsstatische Zuordnung zur Verbindung.
         /// </summary>
-        private static Dictionary<Transaction, DbConnection> _transConnections =
-            new Dictionary<Transaction, DbConnection>();
+        private static Dictionary<Tuple<Transaction, string>, DbConnection> _transConnections =
+            new Dictionary<Tuple<Transaction, string>, DbConnection>();
         
     }
 

@@ -4,6 +4,7 @@ using System.Linq;
 using System.Text;
 using System.Data.Common;
 using System.IO;
+using System.Runtime.CompilerServices;
 
 namespace Tallalix.Foundation.Data
 {
@@ -14,7 +15,7 @@ namespace Tallalix.Foundation.Data
     {
         /// <summary>
         /// The constructor is private, so this shared instance is the only way to reach the
-        /// exporter and all callers share its writer field.
+        /// exporter and all callers share its writer field; exports run one at a time.
         /// </summary>
         public static FlatfileExport Self = new FlatfileExport();
         private StreamWriter _sw;
@@ -85,6 +86,7 @@ namespace Tallalix.Foundation.Data
         /// </summary>
         /// <param name="dataSource">The Datalist that will be exported</param>
         /// <param name="fileName">The filename whereto it will be exported</param>
+        [MethodImpl(MethodImplOptions.Synchronized)]
         public FlatfileExportReturnValue ExportDataList(List<FlatfileExportDataContainer> dataSource, string fileName)
         {
             try
@@ -121,10 +123,10 @@ namespace Tallalix.Foundation.Data
                 {
 
 					// Add the Columnnames at first 
-	                if (firstrun)
+	                if (firstrun && cont.Columns.Count > 0)
 	                {
 		                // Header names come from the first container alone; the Columns of later
-		                // containers are ignored.
+		                // containers are ignored. Without names no header line is written.
 		                val.Remove(0, val.Length);
 		                foreach (string columnname in cont.Columns)
 		                {
@@ -153,15 +155,15 @@ namespace Tallalix.Foundation.Data
 
                     firstrun = false;
                 }
-                // The file is closed only on success; after any exception the writer stays open on
-                // the shared instance and the next _OpenFile replaces it.
                 _CloseFile();
                 return FlatfileExportReturnValue.Successfull;
             }
             catch(Exception)
             {
                 // Every failure, including an open or write error, is reduced to this single
-                // return value and the exception is discarded.
+                // return value and the exception is discarded; an opened file is closed.
+                if (_sw != null)
+                    _CloseFile();
                 return FlatfileExportReturnValue.DefaultExportError;
             }
         }

@@ -22,7 +22,7 @@ namespace Tallalix.Foundation.Data
             _dbcfg = dbConfig;
             _connection = dbConfig.ConnectionString;
             // -1 means no override: every execute method only applies the timeout when it is
-            // greater than zero, leaving the provider default.
+            // at least one second, leaving the provider default.
             _commandtimeout = -1;
         }
         #endregion Constructors
@@ -125,15 +125,16 @@ namespace Tallalix.Foundation.Data
         public int ExecuteNonQuery(string query)
         {
             int recordsAffected = 0;
-            // The return value is ignored here, so the connection is closed after the command even
-            // if the caller had opened it beforehand.
-            OpenConnection();
+            // Only a connection opened by this call is closed, so an outer caller's open
+            // connection survives.
+            bool closeafter = OpenConnection();
             if (_idbcon.State == ConnectionState.Open)
             {
                 IDbCommand cmd = _idbcon.CreateCommand();                
                 cmd.CommandText = query;
                 recordsAffected = cmd.ExecuteNonQuery();
-                CloseConnection();
+                if (closeafter)
+                    CloseConnection();
             }
             return recordsAffected;
         }
@@ -149,22 +150,26 @@ namespace Tallalix.Foundation.Data
                 throw new ArgumentNullException("cmd");
             bool closeafter = OpenConnection();
             // The command's own connection and timeout are saved and restored afterwards so the
-            // caller's command is left as it was; an exception during execution skips the restore.
+            // caller's command is left as it was, also when the execution fails.
             IDbConnection lastconnection = cmd.Connection;
             int timeout = cmd.CommandTimeout;
-            // This timeout is passed straight to IDbCommand.CommandTimeout, which ADO.NET
-            // providers interpret in seconds.
-            if (_commandtimeout > 0)
-                cmd.CommandTimeout = this._commandtimeout;
+            // IDbCommand.CommandTimeout counts seconds, so the milliseconds are passed as seconds.
+            if (CommandTimeoutInSeconds > 0)
+                cmd.CommandTimeout = CommandTimeoutInSeconds;
             cmd.Connection = this._idbcon;
-            int recordsAffected = cmd.ExecuteNonQuery();
-            cmd.CommandTimeout = timeout;
-            cmd.Connection = lastconnection;
-            // Only a connection opened by this call is closed, so an outer caller's open
-            // connection survives.
-            if (closeafter)
-                CloseConnection();
-            return recordsAffected;
+            try
+            {
+                return cmd.ExecuteNonQuery();
+            }
+            finally
+            {
+                cmd.CommandTimeout = timeout;
+                cmd.Connection = lastconnection;
+                // Only a connection opened by this call is closed, so an outer caller's open
+                // connection survives.
+                if (closeafter)
+                    CloseConnection();
+            }
         }
 
         /// <summary>
@@ -184,7 +189,7 @@ namespace Tallalix.Foundation.Data
         /// <returns>the DataSet from database</returns>
         public DataSet ExecuteQuery(string query, CommandType cmdtype)
         {
-            OpenConnection();
+            bool closeafter = OpenConnection();
             DataSet resultset = new DataSet();
             // After OpenConnection either succeeds or throws, this check only fires if the
             // connection was open and then dropped.
@@ -195,14 +200,21 @@ namespace Tallalix.Foundation.Data
             if (_idbcon.State == ConnectionState.Open)
             {
                 IDbCommand cmd = _idbcon.CreateCommand();
-                if (_commandtimeout > 0)
-                    cmd.CommandTimeout = this._commandtimeout;
+                if (CommandTimeoutInSeconds > 0)
+                    cmd.CommandTimeout = CommandTimeoutInSeconds;
                 cmd.CommandText = query;
                 cmd.CommandType = cmdtype;
                 IDbDataAdapter adapter = _GetDataAdapter(cmd);
-                adapter.Fill(resultset);
-                // The connection is closed afterwards even if it was already open before the call.
-                CloseConnection();
+                try
+                {
+                    adapter.Fill(resultset);
+                }
+                finally
+                {
+                    // The connection is closed afterwards only if this call opened it.
+                    if (closeafter)
+                        CloseConnection();
+                }
             }
             return resultset;
         }
@@ -214,7 +226,7 @@ namespace Tallalix.Foundation.Data
         /// <returns>the DataSet from database</returns>
         public DataSet  ExecuteQuery(IDbCommand cmd)
         {
-            OpenConnection();
+            bool closeafter = OpenConnection();
             DataSet resultset = new DataSet();
             if (_idbcon.State != ConnectionState.Open)
             {
@@ -224,12 +236,13 @@ namespace Tallalix.Foundation.Data
             {
                 // Unlike the IDbCommand overload of ExecuteNonQuery, the command's connection and
                 // timeout are not restored after filling.
-                if (_commandtimeout > 0)
-                    cmd.CommandTimeout = this._commandtimeout;
+                if (CommandTimeoutInSeconds > 0)
+                    cmd.CommandTimeout = CommandTimeoutInSeconds;
                 cmd.Connection = this._idbcon;
                 IDbDataAdapter adapter = _GetDataAdapter(cmd);
                 adapter.Fill(resultset);
-                CloseConnection();
+                if (closeafter)
+                    CloseConnection();
             }
             return resultset;
         }
@@ -248,8 +261,8 @@ namespace Tallalix.Foundation.Data
             {
                 throw new InvalidOperationException("Database connection not available.");
             }
-                if (_commandtimeout > 0) 
-                   cmd.CommandTimeout = this._commandtimeout;
+                if (CommandTimeoutInSeconds > 0)
+                   cmd.CommandTimeout = CommandTimeoutInSeconds;
             cmd.Connection = this._idbcon;
             // The reader holds the open connection; the caller must close the reader and then the
             // connection.
@@ -271,8 +284,8 @@ namespace Tallalix.Foundation.Data
             if (_idbcon.State == ConnectionState.Open)
             {
                 IDbCommand cmd = _idbcon.CreateCommand();
-                if (_commandtimeout > 0)
-                    cmd.CommandTimeout = this._commandtimeout;
+                if (CommandTimeoutInSeconds > 0)
+                    cmd.CommandTimeout = CommandTimeoutInSeconds;
                 cmd.CommandText = query;
                 cmd.CommandType = cmdtype;
                 reader = cmd.ExecuteReader();
@@ -287,12 +300,12 @@ namespace Tallalix.Foundation.Data
         /// <returns>The database data table reader</returns>
         public DataTableReader ExecuteQueryForDataTableReader(IDbCommand cmd)
         {
-            OpenConnection();
+            bool closeafter = OpenConnection();
             DataTableReader reader = null;
             if (_idbcon.State == ConnectionState.Open)
             {
-                if (_commandtimeout > 0)
-                    cmd.CommandTimeout = this._commandtimeout;
+                if (CommandTimeoutInSeconds > 0)
+                    cmd.CommandTimeout = CommandTimeoutInSeconds;
                 cmd.Connection = this._idbcon;
                 IDbDataAdapter adapter = _GetDataAdapter(cmd);
                 DataSet ds = new DataSet();
@@ -300,7 +313,8 @@ namespace Tallalix.Foundation.Data
                 // Fill runs into a new DataSet, so ds is never null at this point.
                 if(ds != null)
                     reader = ds.CreateDataReader();
-                CloseConnection();
+                if (closeafter)
+                    CloseConnection();
             }
             return reader;
         }
@@ -311,20 +325,21 @@ namespace Tallalix.Foundation.Data
         /// <returns>The database data table reader</returns>
         public DataTableReader ExecuteQueryForDataTableReader(string query, CommandType cmdtype)
         {
-            OpenConnection();
+            bool closeafter = OpenConnection();
             DataTableReader reader = null;
             if (_idbcon.State == ConnectionState.Open)
             {
                 IDbCommand cmd = _idbcon.CreateCommand();
-                if (_commandtimeout > 0)
-                    cmd.CommandTimeout = this._commandtimeout;
+                if (CommandTimeoutInSeconds > 0)
+                    cmd.CommandTimeout = CommandTimeoutInSeconds;
                 cmd.CommandText = query;
                 cmd.CommandType = cmdtype;
                 IDbDataAdapter adapter = _GetDataAdapter(cmd);
                 DataSet ds = new DataSet();
                 adapter.Fill(ds);
                 reader = ds.CreateDataReader();
-                CloseConnection();
+                if (closeafter)
+                    CloseConnection();
             }
             return reader;
         }
@@ -339,8 +354,8 @@ namespace Tallalix.Foundation.Data
             object result;
             // Only a connection opened here is closed again after the scalar is read.
             bool closeafter = OpenConnection();
-            if (_commandtimeout > 0)
-                cmd.CommandTimeout = this._commandtimeout;
+            if (CommandTimeoutInSeconds > 0)
+                cmd.CommandTimeout = CommandTimeoutInSeconds;
             cmd.Connection = this._idbcon;
             result = cmd.ExecuteScalar();
             if (closeafter)
@@ -355,15 +370,16 @@ namespace Tallalix.Foundation.Data
         /// <returns>The first value of the first line of the resultset <see cref="CommandType"/></returns>
         public object ExecuteScalar(string query, CommandType cmdType)
         {
-            OpenConnection();
+            bool closeafter = OpenConnection();
             IDbCommand cmd = _idbcon.CreateCommand();
-            if (_commandtimeout > 0)
-                cmd.CommandTimeout = this._commandtimeout;
+            if (CommandTimeoutInSeconds > 0)
+                cmd.CommandTimeout = CommandTimeoutInSeconds;
             cmd.CommandText = query;
             cmd.CommandType = cmdType;
             object result = cmd.ExecuteScalar();
-            // The connection is closed even if the caller had opened it beforehand.
-            CloseConnection();
+            // Only a connection opened here is closed again after the scalar is read.
+            if (closeafter)
+                CloseConnection();
             return result;
         }
 
@@ -376,7 +392,7 @@ namespace Tallalix.Foundation.Data
         public int ExecuteUpdate(DataSet data, string table)
         {
             int recordsAffected = 0;
-            OpenConnection();
+            bool closeafter = OpenConnection();
             if (_idbcon.State == ConnectionState.Open)
             {
                 DbProviderFactory dbprov = System.Data.Common.DbProviderFactories.GetFactory(_dbcfg.ProviderName);
@@ -391,10 +407,11 @@ namespace Tallalix.Foundation.Data
                 DbCommandBuilder cmdbuilder = dbprov.CreateCommandBuilder();
                 cmdbuilder.DataAdapter = adapter;
                 adapter.UpdateCommand = cmdbuilder.GetUpdateCommand();
-                // Only UpdateCommand is set explicitly; adapter.Update(data) acts on every table
-                // of the data set.
-                recordsAffected = adapter.Update(data);
-                CloseConnection();
+                // Only UpdateCommand is set explicitly. A data set table named like the database
+                // table is updated by that name, otherwise the adapter's default table.
+                recordsAffected = data.Tables.Contains(table) ? adapter.Update(data, table) : adapter.Update(data);
+                if (closeafter)
+                    CloseConnection();
             }
             return recordsAffected;
         }

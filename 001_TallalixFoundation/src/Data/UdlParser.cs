@@ -162,9 +162,9 @@ namespace Tallalix.Foundation.Data
         #region Private methods
 
         /// <summary>
-        /// Filters the Udl file content and appends
+        /// Filters the Udl file content and puts
         /// the lines that contain the OLE DB parameters
-        /// to the buffer.
+        /// into the buffer, in place of what it held.
         /// </summary>
         /// <param name="fileName">FileName with path</param>
         private void ReadToConnectionStringLine(String fileName)
@@ -172,6 +172,7 @@ namespace Tallalix.Foundation.Data
             fileName = UdlParser.CorrectFileName(fileName);
 
             StreamReader sr = new StreamReader(fileName);
+            _buffer = null;
 
             while (!sr.EndOfStream)
             {
@@ -187,6 +188,7 @@ namespace Tallalix.Foundation.Data
                 // content divide the pairs.
                 _buffer += line;
             }
+            sr.Close();
         }
 
         /// <summary>

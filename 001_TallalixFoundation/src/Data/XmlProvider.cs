@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 using System.IO;
+using System.Text.RegularExpressions;
 using System.Windows.Forms;
 using System.Xml;
 
@@ -120,16 +121,22 @@ namespace Tallalix.Foundation.Data
 		{
 			if (!_hasBuffer) OpenFile ();
 			bool found = false;
-			while (_reader.Read ())
+			try
 			{
-				if (_reader.Name == node)
+				while (_reader.Read ())
 				{
-					found = true;
-					break;
+					if (_reader.Name == node)
+					{
+						found = true;
+						break;
+					}
 				}
 			}
-			if (!_hasBuffer) CloseFile ();
-			else { CloseBuffer (); OpenBuffer (); }
+			finally
+			{
+				if (!_hasBuffer) CloseFile ();
+				else { CloseBuffer (); OpenBuffer (); }
+			}
 			return found;
 		}
 
@@ -193,19 +200,17 @@ namespace Tallalix.Foundation.Data
 		public List<string> ReadTagList (string rootNode, string node)
 		{
 			if (!_hasBuffer) OpenFile ();
-			_reader.ReadToFollowing (rootNode);
 			List<string> nodeValues = new List<string> ();
 			try
 			{
+				_reader.ReadToFollowing (rootNode);
 				XmlReader subReader = _reader.ReadSubtree ();
 				string nodeValue = "";
 				while (subReader.ReadToFollowing (node))
 				{
 					// The value is read through the outer reader, which sits on the same node as
-					// subReader. A node that is an empty element adds the value from the previous
-					// match, or "" if there is none yet.
-					if (!_reader.IsEmptyElement)
-						nodeValue = _reader.ReadString ();
+					// subReader. A node that is an empty element adds "".
+					nodeValue = _reader.IsEmptyElement ? "" : _reader.ReadString ();
 					nodeValues.Add (nodeValue);
 				}
 			}
@@ -218,10 +223,10 @@ namespace Tallalix.Foundation.Data
 		public List<XmlNodeTemplate> ReadTagListWithAttributes (string rootNode, string node, string attribute, string targetNode, bool skipFirstElement)
 		{
 			if (!_hasBuffer) OpenFile ();
-			_reader.ReadToFollowing (rootNode);
 			List<XmlNodeTemplate> list = new List<XmlNodeTemplate> ();
 			try
 			{
+				_reader.ReadToFollowing (rootNode);
 				while (_reader.Read())
 				{
 					if (_reader.Name.Trim () == node &&
@@ -275,10 +280,10 @@ namespace Tallalix.Foundation.Data
 		public List<XmlNodeTemplate> ReadTagListWithAttributes (string node, bool skipFirstElement)
 		{
 			if (!_hasBuffer) OpenFile ();
-			_reader.ReadToFollowing (node);
 			List<XmlNodeTemplate> list = new List<XmlNodeTemplate> ();
 			try
 			{
+				_reader.ReadToFollowing (node);
 				XmlReader subReader = _reader.ReadSubtree ();
 				if (skipFirstElement)
 					subReader.Read ();
@@ -329,10 +334,10 @@ namespace Tallalix.Foundation.Data
 		public List<string> ReadAttributeList (string rootNode, string node, string attribute)
 		{
 			if (!_hasBuffer) OpenFile ();
-			_reader.ReadToFollowing (rootNode);
 			List<string> attributeValues = new List<string> ();
 			try
 			{
+				_reader.ReadToFollowing (rootNode);
 				XmlReader subReader = _reader.ReadSubtree ();
 				string attributeValue = "";
 				while (subReader.ReadToFollowing (node))
@@ -359,20 +364,18 @@ namespace Tallalix.Foundation.Data
 			string thisNode = "";
 			string subNodeTag = "", subNodeCloseTag = "", subNodeValue = "";
 			bool found = false;
-			_reader.ReadToFollowing (node);
 			try
 			{
+				_reader.ReadToFollowing (node);
 				if (_reader.GetAttribute (attribute) == attributeValue)
 				{
 					thisNode = _reader.ReadInnerXml ();
-					subNodeTag = "<" + subNode + ">";
-					subNodeCloseTag = "</" + subNode + ">";
 					// The inner XML is cut between the first open tag and the first close tag of
-					// subNode. For inner "<a>x</a>" with subNode "a", the start is 0 + 3 = 3 and
-					// the length is 4 - 3 = 1, which gives "x". An opening tag written with
-					// attributes is not matched, and the Substring error is swallowed.
-					subNodeValue = thisNode.Substring (thisNode.IndexOf (subNodeTag) + subNodeTag.Length,
-						thisNode.IndexOf (subNodeCloseTag) - (thisNode.IndexOf (subNodeTag) + subNodeTag.Length));
+					// subNode; the open tag may carry attributes. For inner "<a>x</a>" with subNode
+					// "a" this gives "x".
+					subNodeTag = "<" + Regex.Escape (subNode) + @"(\s[^>]*)?>";
+					subNodeCloseTag = "</" + Regex.Escape (subNode) + ">";
+					subNodeValue = Regex.Match (thisNode, subNodeTag + "(.*?)" + subNodeCloseTag, RegexOptions.Singleline).Groups[2].Value;
 					found = true;
 				}
 			}
@@ -380,19 +383,18 @@ namespace Tallalix.Foundation.Data
 			try
 			{
 				// The first match is tested only on the element that ReadToFollowing reached.
-				// Otherwise every later node is scanned for the attribute value, and the scan
-				// stops at the first hit.
+				// Otherwise every later node of the same name is scanned for the attribute value,
+				// and the scan stops at the first hit.
 				if (!found)
 				{
 					while (_reader.Read ())
 					{
-						if (_reader.GetAttribute (attribute) == attributeValue)
+						if (_reader.Name == node && _reader.GetAttribute (attribute) == attributeValue)
 						{
 							thisNode = _reader.ReadInnerXml ();
-							subNodeTag = "<" + subNode + ">";
-							subNodeCloseTag = "</" + subNode + ">";
-							subNodeValue = thisNode.Substring (thisNode.IndexOf (subNodeTag) + subNodeTag.Length,
-							thisNode.IndexOf (subNodeCloseTag) - (thisNode.IndexOf (subNodeTag) + subNodeTag.Length));
+							subNodeTag = "<" + Regex.Escape (subNode) + @"(\s[^>]*)?>";
+							subNodeCloseTag = "</" + Regex.Escape (subNode) + ">";
+							subNodeValue = Regex.Match (thisNode, subNodeTag + "(.*?)" + subNodeCloseTag, RegexOptions.Singleline).Groups[2].Value;
 							break;
 						}
 					}
@@ -408,20 +410,23 @@ namespace Tallalix.Foundation.Data
 		{
 			if (!_hasBuffer) OpenFile ();
 			bool found = false;
-			_reader.ReadToFollowing (node);
-			// Reading restarts after the named node, so that node's own attributes are never
-			// compared. Only the nodes after it are checked.
-			_reader.MoveToElement ();
-			while (_reader.Read ())
+			try
 			{
-				if (_reader.GetAttribute (attribute) == attributeValue)
+				// Every node of the given name is compared, the first one included.
+				while (_reader.ReadToFollowing (node))
 				{
-					found = true;
-					break;
+					if (_reader.GetAttribute (attribute) == attributeValue)
+					{
+						found = true;
+						break;
+					}
 				}
 			}
-			if (!_hasBuffer) CloseFile ();
-			else { CloseBuffer(); OpenBuffer(); }
+			finally
+			{
+				if (!_hasBuffer) CloseFile ();
+				else { CloseBuffer(); OpenBuffer(); }
+			}
 			return found;
 		}
 
@@ -562,8 +567,7 @@ namespace Tallalix.Foundation.Data
 					_reader = XmlReader.Create (reader, _readerSettings);
 					break;
 				case OpenMode.ForWriting:
-					// A buffer opened for writing creates no writer. CloseBuffer in that mode then
-					// has no writer to close.
+					// A buffer opened for writing creates no writer.
 					break;
 			}
 		}
@@ -575,12 +579,12 @@ namespace Tallalix.Foundation.Data
 				case OpenMode.ForReading:
 					_reader.Close ();
 					break;
+				// OpenBuffer opens nothing in the other modes, so there may be nothing to close.
 				case OpenMode.ForWriting:
-					_writer.Close ();
+					if (_writer != null) _writer.Close ();
 					break;
-				// The ForCreating mode falls through to here and closes the reader.
 				default:
-					_reader.Close ();
+					if (_reader != null) _reader.Close ();
 					break;
 			}
 		}
