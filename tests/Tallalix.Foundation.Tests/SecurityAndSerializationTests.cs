@@ -54,16 +54,17 @@ namespace Tallalix.Foundation.Tests
         public void EncryptsAndDecryptsWithEachProvider(SymmetricEncryption.SymmProvEnum provider, string vector, int keyLength)
         {
             SymmetricEncryption crypto = new SymmetricEncryption(provider);
-            const string text = "The quick brown fox jumps over the lazy dog";
+            const string text = "Zwölf Boxkämpfer jagen Viktor quer über den großen Sylter Deich";
 
             string encrypted = crypto.EncryptString(text, "secret");
             Assert.NotEqual(text, encrypted);
             Assert.Equal(text, crypto.DecryptString(encrypted, "secret"));
-            Assert.NotEqual(text, crypto.DecryptString(encrypted, "wrong"));
+            Assert.Equal(text, new SymmetricEncryption(provider).DecryptString(encrypted, "secret"));
 
             string withVector = crypto.EncryptString(text, "secret", vector);
             Assert.NotEqual(encrypted, withVector);
             Assert.Equal(text, new SymmetricEncryption(provider).DecryptString(withVector, "secret", vector));
+            Assert.ThrowsAny<CryptographicException>(() => crypto.DecryptString(withVector, "wrong", vector));
 
             byte[] key = Encoding.ASCII.GetBytes(crypto.GenerateKey(keyLength));
             byte[] data = { 1, 2, 3, 4, 5, 250 };
@@ -79,8 +80,9 @@ namespace Tallalix.Foundation.Tests
             SymmetricEncryption crypto = new SymmetricEncryption(SymmetricEncryption.SymmProvEnum.Rijndael);
             string encrypted = crypto.EncryptStringDouble("payload", "outer key", new DateTime(2024, 3, 15, 10, 20, 30));
 
-            Assert.Equal("payload", crypto.DecryptStringDouble(encrypted, "outer key"));
-            Assert.Equal("not base64!", crypto.DecryptStringDouble("not base64!", "outer key"));
+            Assert.Equal("payload", new SymmetricEncryption(SymmetricEncryption.SymmProvEnum.Rijndael).DecryptStringDouble(encrypted, "outer key"));
+            Assert.ThrowsAny<CryptographicException>(() => crypto.DecryptStringDouble(encrypted, "wrong key"));
+            Assert.Throws<FormatException>(() => crypto.DecryptStringDouble("not base64!", "outer key"));
         }
 
         [Fact]

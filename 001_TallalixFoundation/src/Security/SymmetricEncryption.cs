@@ -91,9 +91,12 @@ namespace Tallalix.Foundation.Security
             // Set the secret key for the cryptoservice
             mobjCryptoService.Key = salt;
 
-            // Set the IV for encryption
+            // Set the IV for encryption. Without a given vector the provider's IV is written in
+            // front of the data, so that any instance can decrypt it.
             if(vector.Length > 0)
                 mobjCryptoService.IV = vector;
+            else
+                mStream.Write(mobjCryptoService.IV, 0, mobjCryptoService.IV.Length);
            
             // symmetric crypto transform object
             //Create a symmetric encryptor from the key we set the key byte array
@@ -134,7 +137,7 @@ namespace Tallalix.Foundation.Security
         /// <returns>Return the encrypted string.</returns>
         public string EncryptString(string source, string key, string vector)
         {
-            byte[] bytesBuff = Encoding.ASCII.GetBytes(source);
+            byte[] bytesBuff = Encoding.UTF8.GetBytes(source);
             byte[] saltBuff = GetLegalKey(key);
             byte[] ivBuff = !(vector.IsNullOrTrimmedEmpty()) ? GetLegalKey(vector) : new byte[] { };
         
@@ -173,9 +176,15 @@ namespace Tallalix.Foundation.Security
         
             // Set the private key
             this.mobjCryptoService.Key = salt;
-            // Set the private iv
+            // Set the private iv, or read it from the front of the data
             if (vector.Length > 0)
                 this.mobjCryptoService.IV = vector;
+            else
+            {
+                byte[] iv = new byte[this.mobjCryptoService.BlockSize / 8];
+                stream.Read(iv, 0, iv.Length);
+                this.mobjCryptoService.IV = iv;
+            }
             
             try
             {
@@ -195,11 +204,9 @@ namespace Tallalix.Foundation.Security
             }
             catch(Exception)
             {
-                lstReturnValue.Clear();
-                foreach (byte t in source)
-                {
-                    lstReturnValue.Add(t);
-                }
+                // A wrong key or vector or damaged data is reported, not returned as plain text.
+                stream.Close();
+                throw;
             }
 
             // Close the streams
@@ -228,7 +235,7 @@ namespace Tallalix.Foundation.Security
         byte[] Decrypted = this.Decrypt(bytesBuff, saltBuff, vectorBuff);
             
         // convert into a string and return it
-        var result =  Encoding.ASCII.GetString(Decrypted);
+        var result =  Encoding.UTF8.GetString(Decrypted);
         return result;
         }
         
@@ -284,7 +291,8 @@ namespace Tallalix.Foundation.Security
             }
             catch(Exception)
             {
-                return  result = source;
+                // A wrong key or a damaged payload is reported, not returned as the decrypted text.
+                throw;
             }
 
             return result;
