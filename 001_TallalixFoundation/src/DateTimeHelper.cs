@@ -127,6 +127,14 @@ namespace Tallalix.Foundation
       {
          int formatLength = format.Length;
 
+         // In the separated formats a day or month may be written with one digit, so each part is
+         // padded by itself first and the separators stay at their offsets: "1.2.2008" becomes
+         // "01.02.2008".
+         if (formatLength == 10 && !char.IsLetter(format[2]))
+         {
+            date = string.Join(format[2].ToString(), Array.ConvertAll(date.Split(format[2]), part => part.PadLeft(2, '0')));
+         }
+
          // The date is forced to the length of the format: short input is padded on the left with
          // zeros, long input is cut on the right. For example, "8012024" becomes "08012024".
          if (date.Length < formatLength)

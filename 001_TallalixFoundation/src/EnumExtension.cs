@@ -9,10 +9,11 @@ namespace Tallalix.Foundation
         {
             Dictionary<string, Object> result = new Dictionary<string, object>();
 
-            // Values are enumerated as int, so T must be an enum whose underlying type is int; the
-            // extended instance e is never used.
-            foreach (int o in Enum.GetValues(typeof(T)))
-                result.Add(Enum.GetName(typeof(T), o), o);
+            // Values are read as int, so T must be an enum whose underlying type is int; the
+            // extended instance e is never used. Each name is added once, also where two names
+            // share a value.
+            foreach (string name in Enum.GetNames(typeof(T)))
+                result.Add(name, (int)Enum.Parse(typeof(T), name));
 
             return result;
         }

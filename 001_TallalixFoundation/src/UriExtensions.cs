@@ -53,8 +53,8 @@ namespace Tallalix.Foundation
 
             foreach (UriParameter item in parameters)
             {
-                // Add throws ArgumentException on a repeated key, for example "?a=1&a=2".
-                list.Add(item.Key, item.Value);
+                // A repeated key keeps its last value, for example "?a=1&a=2" gives a = 2.
+                list[item.Key] = item.Value;
             }
 
             return list;

@@ -65,6 +65,7 @@ namespace Tallalix.Foundation.Tests
             {
                 Assert.Equal("1,234.50", Financial.FormatCurrencyValue(1234.5m));
                 Assert.Equal(12.5m, Financial.ExtractCurrencyValue("12.50 €"));
+                Assert.Equal(-12.5m, Financial.ExtractCurrencyValue("-12.50 €"));
                 Assert.Throws<ArgumentNullException>(() => Financial.ExtractCurrencyValue(null));
             }
         }
@@ -76,6 +77,7 @@ namespace Tallalix.Foundation.Tests
             Assert.Equal(new DateTime(2008, 2, 20), DateTimeHelper.ParseByFormat("20.02.2008", "dd.MM.yyyy"));
             Assert.Equal(new DateTime(2008, 2, 20), DateTimeHelper.ParseByFormat("20/02/2008", "dd/MM/yyyy"));
             Assert.Equal(new DateTime(2008, 2, 20), DateTimeHelper.ParseByFormat("02/20/2008", "MM/dd/yyyy"));
+            Assert.Equal(new DateTime(2008, 2, 1), DateTimeHelper.ParseByFormat("1.2.2008", "dd.MM.yyyy"));
             Assert.Equal(new DateTime(2008, 1, 24), DateTimeHelper.ParseFromInt(20080124));
             Assert.Equal(new DateTime(2008, 2, 29), DateTimeHelper.ParseByFormat("20080231"));
             Assert.Equal(new DateTime(), DateTimeHelper.ParseByFormat("2008022x"));

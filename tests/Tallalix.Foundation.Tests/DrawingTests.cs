@@ -56,8 +56,7 @@ namespace Tallalix.Foundation.Tests
 
             Bitmap small = Filled(200, 100);
             Assert.Same(small, _generator.Generate1024Pixel(small));
-            Bitmap narrow = Filled(60, 300);
-            Assert.Same(narrow, _generator.Generate75x75Pixel(narrow));
+            AssertSize(75, 75, _generator.Generate75x75Pixel(Filled(60, 300)));
             Assert.Throws<System.ArgumentNullException>(() => _generator.Generate500Pixel(null));
         }
 
@@ -80,6 +79,8 @@ namespace Tallalix.Foundation.Tests
                 Assert.Equal(Color.Green.ToArgb(), cropped.GetPixel(p.X, p.Y).ToArgb());
 
             AssertSize(300, 400, _generator.Generate4to3Format(Filled(300, 500)));
+            AssertSize(500, 375, _generator.Generate4to3Format(Filled(500, 500)));
+            AssertSize(262, 350, _generator.Generate4to3Format(Filled(300, 350)));
         }
     }
 }

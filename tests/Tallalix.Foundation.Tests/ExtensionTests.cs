@@ -23,12 +23,18 @@ namespace Tallalix.Foundation.Tests
             Assert.Equal("Nothing", now.AddMinutes(10).Ago());
         }
 
+        private enum Level { Low = 1, Minimum = 1, High = 2 }
+
         [Fact]
         public void EnumToDictionaryListsNamesAndValues()
         {
             Dictionary<string, object> days = DayOfWeek.Monday.ToDictionary<DayOfWeek>();
             Assert.Equal(7, days.Count);
             Assert.Equal(1, days["Monday"]);
+
+            Dictionary<string, object> levels = Level.Low.ToDictionary<Level>();
+            Assert.Equal(new[] { "High", "Low", "Minimum" }, levels.Keys.OrderBy(k => k));
+            Assert.Equal(1, levels["Minimum"]);
         }
 
         [Fact]
@@ -50,7 +56,7 @@ namespace Tallalix.Foundation.Tests
             Assert.Equal(new[] { "id", "name", "flag" }, parameters.Select(p => p.Key));
             Assert.Equal(new[] { "7", "max", "" }, parameters.Select(p => p.Value));
             Assert.Equal("max", uri.ParameterList()["name"]);
-            Assert.Throws<ArgumentException>(() => new Uri("http://example.com/?a=1&a=2").ParameterList());
+            Assert.Equal("2", new Uri("http://example.com/?a=1&a=2").ParameterList()["a"]);
         }
 
         [Fact]

@@ -48,6 +48,9 @@ namespace Tallalix.Foundation.Tests
             factory.Initialize(HolidayEventType.Banking);
             Assert.Equal(new DateTime(2031, 12, 24), ByName(factory)["Christmas Eve"]);
             Assert.Equal(HolidayEventType.Banking, factory.EventType);
+
+            Assert.Contains(GermanHolidayCalendarFactory.GetInstance(2032, HolidayEventType.Trading).Holidays, h => h.Date == new DateTime(2032, 12, 24));
+            Assert.DoesNotContain(GermanHolidayCalendarFactory.GetInstance(2032, HolidayEventType.Settlement).Holidays, h => h.Date == new DateTime(2032, 12, 24));
         }
 
         [Fact]

@@ -79,6 +79,10 @@ namespace Tallalix.Foundation.Tests
             ComponentNotFoundException missingFile = Assert.Throws<ComponentNotFoundException>(() => PluginProvider.LoadPlugin("missing.dll", "ReportPlugin"));
             Assert.Equal("missing.dll", missingFile.ComponentName);
             Assert.Equal("An exception from type [ComponentNotFoundException] was thrown. The Component [missing.dll] could not be found.", missingFile.Message);
+            Exception inner = new InvalidOperationException("cause");
+            Exception caught = new ComponentNotFoundException("x.dll", "not there", inner);
+            Assert.Equal("An exception from type [ComponentNotFoundException] was thrown. not there", caught.Message);
+            Assert.Same(inner, caught.InnerException);
 
             ComponentTypeNotFoundException missingType = Assert.Throws<ComponentTypeNotFoundException>(() => new PluginProvider(AssemblyFile).Load("NoSuchPlugin"));
             Assert.Equal("An exception from type [ComponentTypeNotFoundException] was thrown. The Type [NoSuchPlugin] could not be found in the Component [" + AssemblyFile + "].", missingType.Message);

@@ -28,8 +28,8 @@ namespace Tallalix.Foundation.Drawing
         /// <param name="height">height of the text when rendered</param>
         private void TextSize(string text, Font font, out int width, out int height)
         {
-            // TextRenderer measures with GDI while DrawString below draws with GDI+, and the text
-            // is drawn at a 5,5 offset, so the right and bottom edges can be clipped.
+            // TextRenderer measures with GDI while DrawString below draws with GDI+ at a 5,5
+            // offset, so the callers add that margin on each side.
             Size textsize = TextRenderer.MeasureText(text, font);
             width = textsize.Width;
             height = textsize.Height;
@@ -49,8 +49,9 @@ namespace Tallalix.Foundation.Drawing
             int width;
             int height;
             TextSize(text, font, out width, out height);
+            width += 10;
+            height += 10;
 
-            // The brushes and the Graphics object are never disposed here.
             SolidBrush brush = new SolidBrush(foreColor);
             SolidBrush backBrush = new SolidBrush(backColor);
             Point point = new Point(5, 5);
@@ -60,6 +61,9 @@ namespace Tallalix.Foundation.Drawing
             gfx.InterpolationMode = InterpolationMode.HighQualityBicubic;
             gfx.FillRectangle(backBrush, 0, 0, width, height);
             gfx.DrawString(text, font, brush, point);
+            gfx.Dispose();
+            brush.Dispose();
+            backBrush.Dispose();
 
             return bmp;
         }
@@ -76,18 +80,23 @@ namespace Tallalix.Foundation.Drawing
             int textwidth;
             int textheight;
             TextSize(text, font, out textwidth, out textheight);
+            textwidth += 10;
+            textheight += 10;
 
             SolidBrush brush = new SolidBrush(foreColor);
             SolidBrush backBrush = new SolidBrush(backColor);
             Point point = new Point(5, 5);
       
-            // Zero or a negative width or height falls back to the measured text size; with width
-            // 0 and text measuring 80x20 the bitmap is 80 pixels wide.
+            // Zero or a negative width or height falls back to the measured text size with its
+            // margins; with width 0 and text measuring 80x20 the bitmap is 90 pixels wide.
             Bitmap bmp = new Bitmap((width > 0) ? width : textwidth, (height > 0) ? height : textheight);
             Graphics gfx = Graphics.FromImage(bmp);
             gfx.InterpolationMode = InterpolationMode.HighQualityBicubic;
             gfx.FillRectangle(backBrush, 0, 0, (width > 0) ? width : textwidth, (height > 0) ? height : textheight);
             gfx.DrawString(text, font, brush, point);
+            gfx.Dispose();
+            brush.Dispose();
+            backBrush.Dispose();
 
             return bmp;
         }
@@ -357,8 +366,8 @@ namespace Tallalix.Foundation.Drawing
             int newHeight = 0;
             double ratio = 0;
 
-            // Only the width is tested, so a 60x300 image is returned unchanged and not square.
-            if (uploadedImage.Width > 75)
+            // An image larger than 75 pixels on either side is made square.
+            if (uploadedImage.Width > 75 || uploadedImage.Height > 75)
             {
                 ratio = (double)uploadedImage.Width / (double)uploadedImage.Height;
                 // The shorter side is scaled to 75 so the square can be cut from the centre;
@@ -457,12 +466,18 @@ namespace Tallalix.Foundation.Drawing
                 {
                     newWidth = uploadedImage.Width;
                     newHeight = Convert.ToInt32(Math.Round(Convert.ToDecimal(Convert.ToDecimal(newWidth) * (4m / 3m)), 0));
-                    // If the image is shorter than 4/3 of its width, overhang goes negative and
-                    // the crop offsets above become negative.
                     overhang = Convert.ToInt32(uploadedImage.Height - newHeight);
                     // overhang / 2 is an integer division done before rounding, so an odd overhang
                     // of 5 gives 2.
                     overTopBottom = Convert.ToInt32(Math.Round(Convert.ToDecimal(overhang / 2), 0));
+                    // An image shorter than 4/3 of its width keeps its height and is cut at the sides.
+                    if (overhang < 0)
+                    {
+                        newHeight = uploadedImage.Height;
+                        newWidth = Convert.ToInt32(Math.Round(Convert.ToDecimal(Convert.ToDecimal(newHeight) * (3m / 4m)), 0));
+                        overSide = (uploadedImage.Width - newWidth) / 2;
+                        overTopBottom = 0;
+                    }
                 }
             }
             else
@@ -483,6 +498,15 @@ namespace Tallalix.Foundation.Drawing
                     newWidth = Convert.ToInt32(Math.Round(Convert.ToDecimal(Convert.ToDecimal(newHeight) * (4m / 3m)), 0));
                     overhang = Convert.ToInt32(uploadedImage.Width - newWidth);
                     overSide = Convert.ToInt32(Math.Round(Convert.ToDecimal(overhang / 2), 0));
+                    // An image narrower than 4:3, a square too, keeps its width and is cut at top
+                    // and bottom.
+                    if (overhang < 0)
+                    {
+                        newWidth = uploadedImage.Width;
+                        newHeight = Convert.ToInt32(Math.Round(Convert.ToDecimal(Convert.ToDecimal(newWidth) * (3m / 4m)), 0));
+                        overTopBottom = (uploadedImage.Height - newHeight) / 2;
+                        overSide = 0;
+                    }
                 }
             }
             if (actionNeeded)

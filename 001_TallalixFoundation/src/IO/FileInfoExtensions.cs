@@ -1456,7 +1456,7 @@ namespace Tallalix.Foundation.IO
         {
             // This value is returned only on the x86 path, when the extension has no registry key
             // or the key has no "Content Type" value. The non-x86 path always overwrites it.
-            string mtype = "application/octetstream";
+            string mtype = "application/octet-stream";
             // Lowercased the same way as in MimeTypeFromExtension. That method lowercases its own
             // input again, so this value is used only for the registry lookup.
             string ext = Path.GetExtension(instance.Name).ToLower();
@@ -1464,7 +1464,7 @@ namespace Tallalix.Foundation.IO
             {
                 // HKEY_CLASSES_ROOT holds one subkey per extension, named with the leading dot, so
                 // ext can be passed unchanged. OpenSubKey returns null when no such key exists.
-                Microsoft.Win32.RegistryKey RegKey = Microsoft.Win32.Registry.ClassesRoot.OpenSubKey(ext);
+                using (Microsoft.Win32.RegistryKey RegKey = Microsoft.Win32.Registry.ClassesRoot.OpenSubKey(ext))
                 if (RegKey != null)
                 {
                     // A key can exist without a "Content Type" value. This check keeps the default

@@ -258,8 +258,8 @@ namespace Tallalix.Foundation.IO
         }
 
         /// <summary>
-        /// Polls every 100 ms. The flag starts false, so this only returns once a CopyFile on this
-        /// instance has ended; call it after starting one.
+        /// Polls every 100 ms. The flag starts false and each CopyFile clears it, so this only
+        /// returns once the latest CopyFile on this instance has ended; call it after starting one.
         /// </summary>
         public void WaitForFinishCopying()
         {
@@ -276,8 +276,9 @@ namespace Tallalix.Foundation.IO
         /// </summary>
         public bool CopyFile(string sourceFilename, string targetFilename, int bufferSize)
         {
-            FileStream source;
-            FileStream target;
+            FileStream source = null;
+            FileStream target = null;
+            __copyIsFinished = false;
 
             try
             {
@@ -291,7 +292,7 @@ namespace Tallalix.Foundation.IO
                 //Create the buffer array and get the Filestream length
                 byte[] bytebuffer = new byte[bufferSize + 1];
                 int readBytes = 0;
-                int readAllBytes = 0;
+                long readAllBytes = 0;
                 long hAllByte = source.Length;
                 int lastByte = 0;
 
@@ -342,7 +343,12 @@ namespace Tallalix.Foundation.IO
             }
             catch (Exception exc)
             {
-                // A failure still marks the copy finished, so WaitForFinishCopying returns.
+                // A failure still marks the copy finished, so WaitForFinishCopying returns, and
+                // closes the files it opened.
+                if (source != null)
+                    source.Close();
+                if (target != null)
+                    target.Close();
                 __copyIsFinished = true;
                 if (FileCopyFinish != null)
                     FileCopyFinish(new FileCopyFinishEventArgs(false, "", "ERROR: " + exc.Message));

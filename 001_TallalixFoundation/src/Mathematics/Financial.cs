@@ -217,7 +217,7 @@ namespace Tallalix.Foundation.Mathematics
 
             if (value.Substring(0, 1) == "-")
             {
-                value = value.Substring(1, value.Length-2);
+                value = "-" + value.Substring(1, value.Length-2);
             }
             else
             {

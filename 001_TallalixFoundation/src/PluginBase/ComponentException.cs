@@ -5,9 +5,8 @@ namespace Tallalix.Foundation.PluginBase
 {
 
    /// <summary>
-   /// This exception keeps its own message and inner exception in private fields and hides the base
-   /// properties with "new". Code that reads them through an Exception reference gets the base
-   /// values instead.
+   /// This exception keeps its own message and inner exception in private fields and hands both to
+   /// the base class, so code that reads them through an Exception reference gets the same values.
    /// </summary>
    public class ComponentException : Exception
    {
@@ -28,6 +27,7 @@ namespace Tallalix.Foundation.PluginBase
       /// </summary>
       /// <param name="message">The message from exception.</param>
       public ComponentException(string message)
+         : base(message)
       {
          _message = message;
       }
@@ -37,10 +37,10 @@ namespace Tallalix.Foundation.PluginBase
       /// </summary>
       /// <param name="exception">The exception to clone.</param>
       public ComponentException(ComponentException exception)
+         : base(exception._message, exception.InnerException)
       {
-         // Message here is the already-prefixed text of the source, so the copy's Message repeats
-         // the "An exception from type" prefix twice.
-         this._message = exception.Message;
+         // The source's own text, without the prefix that its Message adds.
+         this._message = exception._message;
          this._innerException = exception.InnerException;
       }
 
@@ -50,6 +50,7 @@ namespace Tallalix.Foundation.PluginBase
       /// <param name="message">The message from exception.</param>
       /// <param name="innerException">The inner exception from exception.</param>
       public ComponentException(string message, Exception innerException)
+         : base(message, innerException)
       {
          this._message = message;
          this._innerException = innerException;
@@ -58,7 +59,7 @@ namespace Tallalix.Foundation.PluginBase
       /// <summary>
       /// The Message.
       /// </summary>
-      public new string Message
+      public override string Message
       {
          get
          {

@@ -1,3 +1,4 @@
+using System;
 using System.Diagnostics;
 using System.Linq;
 using System.Threading;
@@ -19,10 +20,10 @@ namespace Tallalix.Foundation.SystemLayer
         {
             // The loader is kept in a field, so each call replaces the previous loader and only
             // the latest is referenced.
-            _loader = new AppProcessLoader(name);
-            Thread t = new Thread(_loader.Start);
+            AppProcessLoader loader = _loader = new AppProcessLoader(name);
             // The thread is started and not joined, so this returns before the process has been
-            // launched and start errors surface on that thread.
+            // launched; a start error ends only that thread.
+            Thread t = new Thread(() => { try { loader.Start(); } catch (Exception) { } });
             t.Start();
         }
         /// <summary>
@@ -32,8 +33,8 @@ namespace Tallalix.Foundation.SystemLayer
         /// <param name="param">first Parameter to pass</param>
         public void LoadAppInThread(string name, string param)
         {
-            _loader = new AppProcessLoader(name, param);
-            Thread t = new Thread(_loader.Start);
+            AppProcessLoader loader = _loader = new AppProcessLoader(name, param);
+            Thread t = new Thread(() => { try { loader.Start(); } catch (Exception) { } });
             t.Start();
         }
 

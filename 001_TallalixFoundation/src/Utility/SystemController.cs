@@ -34,9 +34,12 @@ namespace Tallalix.Foundation.Utility
             // option WMI refuses them even for an administrator.
             scope.Options.EnablePrivileges = true;
             // WMI does not accept explicit credentials for a local connection, so credentials
-            // should be passed only when hostName names another machine.
-            scope.Options.Username = remoteAuthUser;
-            scope.Options.Password = remoteAuthPassword;
+            // are passed only when hostName names another machine.
+            if (hostName != "localhost")
+            {
+                scope.Options.Username = remoteAuthUser;
+                scope.Options.Password = remoteAuthPassword;
+            }
 
             ManagementClass mc = new System.Management.ManagementClass(scope, myPath, new ObjectGetOptions());
 

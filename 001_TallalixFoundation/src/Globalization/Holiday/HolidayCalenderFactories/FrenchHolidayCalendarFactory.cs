@@ -12,9 +12,9 @@ namespace Tallalix.Foundation.Globalization.Holiday.HolidayCalenderFactories
 
         public static FrenchHolidayCalendarFactory GetInstance(int year, HolidayEventType eventType)
         {
-            // Rebuilds only when no instance exists or the year differs. Any other call returns
-            // the existing instance as it was built.
-            if (_instance == null || year != _instance.CurrentYear)
+            // Rebuilds when no instance exists or the year or the event type differs. Any other
+            // call returns the existing instance as it was built.
+            if (_instance == null || year != _instance.CurrentYear || eventType != _instance.EventType)
             {
                 _instance = new FrenchHolidayCalendarFactory(year, eventType);
                 return _instance;

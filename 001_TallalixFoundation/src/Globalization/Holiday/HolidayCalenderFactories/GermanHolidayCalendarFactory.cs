@@ -25,10 +25,8 @@ namespace Tallalix.Foundation.Globalization.Holiday.HolidayCalenderFactories
       /// <returns>Instance of the class.</returns>
       public static GermanHolidayCalendarFactory GetInstance(int year, HolidayEventType eventType)
       {
-         // One shared instance is cached. It is rebuilt only when the year changes, so a call for
-         // the same year with a different eventType returns the cached calendar of the earlier
-         // event type.
-         if (_instance == null || year != _instance.CurrentYear)
+         // One shared instance is cached. It is rebuilt when the year or the event type changes.
+         if (_instance == null || year != _instance.CurrentYear || eventType != _instance.EventType)
          {
             _instance = new GermanHolidayCalendarFactory(year, eventType);
             return _instance;
