@@ -16,6 +16,9 @@ namespace Tallalix.Foundation.Windows.Forms
 
 		List<FileToCopy> _files;
 		string _currentFile;
+		List<string> _copiedFiles = new List<string>();
+		Thread _copyThread;
+		bool _cancelled;
 
 		bool _moveFiles;
 
@@ -94,7 +97,11 @@ namespace Tallalix.Foundation.Windows.Forms
 
 		private void _fs_FileCopyResponse(FileCopyEventArgs args)
 		{
-			ThreadSafe_SetProgressBarStep(Convert.ToInt32(args.CurrentPackageSize));
+			// Cancel ends the running copy here, at its next chunk, through FileSystem's error path.
+			if (_cancelled)
+			{ throw new OperationCanceledException(); }
+
+			ThreadSafe_SetProgressBarStep(Convert.ToInt32(args.CurrentPackageSize / ((long)_sourceFileSize / int.MaxValue + 1)));
 
 			System.Text.StringBuilder sb = new System.Text.StringBuilder();
 			sb.Append(Measure.ConvertBytes(args.CurrentSize, ByteFormat.Kilobytes, 2).ToString());
@@ -116,6 +123,9 @@ namespace Tallalix.Foundation.Windows.Forms
 			if (args.Successfull)
 			{
 				// The finished target is complete, so Cancel no longer deletes it as the current file.
+				// A copied target is one that Cancel may delete; a moved one has lost its source.
+				if (!_moveFiles)
+				{ _copiedFiles.Add(_currentFile); }
 				_currentFile = null;
 				_progressIsRunning = false;
 
@@ -136,15 +146,24 @@ namespace Tallalix.Foundation.Windows.Forms
 
 		private void btnCancel_Click(object sender, EventArgs e)
 		{
+			// The copy thread is stopped first, so no file is written after the user cancelled.
+			btnCancel.Enabled = false;
+			_cancelled = true;
+			while (_copyThread != null && !_copyThread.Join(50))
+			{ Application.DoEvents(); }
+
 			if (StaticWindows.Requester("Do you want to delete the already copied files?") == System.Windows.Forms.DialogResult.Yes)
 			{
 				//lösche alle Dateien welche bereits kopiert wurden.
 				foreach (var item in _files)
 				{
-					// Delete errors are swallowed so that one failing file does not stop the
-					// others from being removed.
+					// Only targets that this dialog copied, or began to copy, are deleted. Delete
+					// errors are swallowed so that one failing file does not stop the others.
 					try
-					{ _fs.DeleteFile(item.TargetFilename); }
+					{
+						if (_copiedFiles.Contains(item.TargetFilename) || item.TargetFilename == _currentFile)
+						{ _fs.DeleteFile(item.TargetFilename); }
+					}
 					catch (Exception)
 					{ }
 				}
@@ -176,8 +195,8 @@ namespace Tallalix.Foundation.Windows.Forms
 		{
 			// The copy runs on its own thread so the dialog keeps painting, and every UI update
 			// from it goes through the ThreadSafe_ methods or Invoke.
-			Thread thr = new Thread(new ThreadStart(_StartCopy));
-			thr.Start();
+			_copyThread = new Thread(new ThreadStart(_StartCopy));
+			_copyThread.Start();
 		}
 
 		#region ThreadSafe Funktions
@@ -198,8 +217,9 @@ namespace Tallalix.Foundation.Windows.Forms
 				pbCopy.Step = 1;
 				pbCopy.Minimum = 0;
 				// Maximum is the byte count of all files together. For example, 3000 + 5000 bytes
-				// gives 8000, and each package advances the bar by its own byte count.
-				pbCopy.Maximum = Convert.ToInt32(size);
+				// gives 8000, and each package advances the bar by its own byte count. Beyond
+				// int.MaxValue bytes both count in units of (size / int.MaxValue + 1) bytes.
+				pbCopy.Maximum = Convert.ToInt32(size / (size / int.MaxValue + 1));
 
 				pbCopy.Refresh();
 			}
@@ -336,6 +356,8 @@ namespace Tallalix.Foundation.Windows.Forms
 
 			foreach (var item in _files)
 			{
+				if (_cancelled)
+				{ break; }
 				fileCounter++;
 				FileInfo source = new FileInfo(item.SourceFilename);
 				FileInfo target = new FileInfo(item.TargetFilename);
