@@ -124,14 +124,16 @@ namespace Tallalix.Foundation.SystemLayer
             public void Start()
             {
                 // Process.Start throws if the file cannot be found or started; no handling is done
-                // here.
+                // here. The started process runs on when its handle is released.
                 _app.Start();
+                _app.Dispose();
             }
 
             public void Start(string param)
             {
                 _app.StartInfo.Arguments = param;
                 _app.Start();
+                _app.Dispose();
             }
 
             public void Start(bool waitForExit)
@@ -139,6 +141,7 @@ namespace Tallalix.Foundation.SystemLayer
                 _app.Start();
                 if (waitForExit)
                     _app.WaitForExit();
+                _app.Dispose();
             }
 
             public void Start(bool waitForExit, int timeInMilliseconds)
@@ -154,7 +157,7 @@ namespace Tallalix.Foundation.SystemLayer
                     else
                         _app.WaitForExit(timeInMilliseconds);
                 }
-                    
+                _app.Dispose();
             }
 
             public void Start(string param, bool waitForExit, int timeInMilliseconds)
@@ -168,6 +171,7 @@ namespace Tallalix.Foundation.SystemLayer
                     else
                         _app.WaitForExit(timeInMilliseconds);
                 }
+                _app.Dispose();
             }
 
             private Process _app;
