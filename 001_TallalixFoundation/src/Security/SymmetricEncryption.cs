@@ -78,7 +78,7 @@ namespace Tallalix.Foundation.Security
         /// </summary>
         /// <param name="source">byte[] to be encrypted.</param>
         /// <param name="salt">Salt-Data.</param>
-        /// <param name="vector">Initialisierungsvektor.</param>
+        /// <param name="vector">Initialisierungsvektor; leer, dann steht der Vektor des Providers vor den Daten.</param>
         /// <returns>Return the encrypted byte[].</returns>
         public EncryptData Encrypt(byte[] source, byte[] salt, byte[] vector)
         {
@@ -163,7 +163,7 @@ namespace Tallalix.Foundation.Security
         /// </summary>
         /// <param name="source">byte[] to be decrypted.</param>
         /// <param name="salt">Salt-Data.</param>
-        /// <param name="vector">Initialisierungsvektor.</param>
+        /// <param name="vector">Initialisierungsvektor; leer, dann wird er vor den Daten gelesen.</param>
         /// <returns>Return a byte[].</returns>
         public byte[] Decrypt(byte[] source, byte[] salt, byte[] vector)
         {
