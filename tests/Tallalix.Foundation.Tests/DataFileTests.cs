@@ -28,6 +28,11 @@ namespace Tallalix.Foundation.Tests
                 Assert.Equal(ProviderType.MySql, settings.ProviderType);
                 Assert.Equal("tallalix_test", new UdlParser(udl).Parse().Database);
 
+                // A parser that holds a connection string reads the file in its place.
+                UdlParser parser = new UdlParser("Provider=SQLOLEDB;Data Source=other", UdlParserParameterValueType.ConnectionString);
+                Assert.Equal(ProviderType.MSSql2000, parser.Parse().ProviderType);
+                Assert.Equal(ProviderType.MySql, parser.Parse("tallalix-test.udl").ProviderType);
+
                 using (DAL dal = new DAL(settings))
                     Assert.Equal(7L, Convert.ToInt64(dal.ExecuteScalar("SELECT 7", CommandType.Text)));
             }
