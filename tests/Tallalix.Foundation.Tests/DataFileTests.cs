@@ -82,6 +82,11 @@ namespace Tallalix.Foundation.Tests
                 Assert.Equal(new[] { "id;name;city;", "1;Anna;Bonn;", "2;Ben;Köln;" }, File.ReadAllLines(file));
                 Assert.Equal(FlatfileExportReturnValue.DefaultExportError,
                     FlatfileExport.Self.ExportDataList(new List<FlatfileExportDataContainer> { first }, folder.File(Path.Combine("missing", "export.csv"))));
+
+                // A failing export closes its file, so what was written before the error is in it.
+                Assert.Equal(FlatfileExportReturnValue.DefaultExportError,
+                    FlatfileExport.Self.ExportDataList(new List<FlatfileExportDataContainer> { first, null }, folder.File("broken.csv")));
+                Assert.Equal(new[] { "id;name;city;", "1;Anna;Bonn;" }, File.ReadAllLines(folder.File("broken.csv")));
             }
         }
 
