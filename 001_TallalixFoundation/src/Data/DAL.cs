@@ -204,9 +204,10 @@ namespace Tallalix.Foundation.Data
             else
             {
                 DbConnection con = null;
+                Tuple<Transaction, string> key = TransKey(trans);
                 lock (_transConnections)
                 {
-                    if (_transConnections.TryGetValue(TransKey(trans), out con))
+                    if (_transConnections.TryGetValue(key, out con))
                     {
                         state = false;
                     }
@@ -217,7 +218,7 @@ namespace Tallalix.Foundation.Data
 
                         trans.TransactionCompleted += new TransactionCompletedEventHandler(trans_TransactionCompleted);
 
-                        _transConnections.Add(TransKey(trans), con);
+                        _transConnections.Add(key, con);
 
                         state = false;
                     }
@@ -255,14 +256,15 @@ namespace Tallalix.Foundation.Data
             {
                 // A connection that was closed before the transaction ended has already been
                 // removed by con_StateChange.
+                Tuple<Transaction, string> key = TransKey(e.Transaction);
                 DbConnection con;
-                if (!_transConnections.TryGetValue(TransKey(e.Transaction), out con))
+                if (!_transConnections.TryGetValue(key, out con))
                     return;
                 con.StateChange -= new StateChangeEventHandler(con_StateChange);
                 
                 con.Close();
 
-                _transConnections.Remove(TransKey(e.Transaction));
+                _transConnections.Remove(key);
             }
         }
 
