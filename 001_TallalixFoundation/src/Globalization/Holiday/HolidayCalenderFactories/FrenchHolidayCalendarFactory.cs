@@ -83,27 +83,26 @@ namespace Tallalix.Foundation.Globalization.Holiday.HolidayCalenderFactories
         /// <returns></returns>
         private DateTime GetEasterSunday()
         {
-            int tmp1, inCen;
+            int moonOffset, century;
             // Integer arithmetic throughout; the truncating divisions are part of the formula.
-            int num = CurrentYear % 19;
-            inCen = CurrentYear / 100;
-            tmp1 = (inCen - inCen / 4 - (8 * inCen + 13) / 25 + 19 * num + 15) % 30;
+            int yearInCycle = CurrentYear % 19;
+            century = CurrentYear / 100;
+            moonOffset = (century - century / 4 - (8 * century + 13) / 25 + 19 * yearInCycle + 15) % 30;
 
-            int tmp2, tmp3, day;
-            // Equals tmp1, except one less when tmp1 is 29, or when tmp1 is 28 and num is above
-            // 10.
-            tmp2 = tmp1 - tmp1 / 28 * (1 - 29 / (tmp1 + 1) * ((21 - num) / 11));
-            tmp3 = (CurrentYear + CurrentYear / 4 + tmp2 + 2 - inCen + inCen / 4) % 7;
-            day = tmp2 - tmp3;
+            int correctedMoonOffset, weekdayOffset, dayOffset;
+            // Equals moonOffset, except one less when moonOffset is 29, or when moonOffset is 28
+            // and yearInCycle is above 10.
+            correctedMoonOffset = moonOffset - moonOffset / 28 * (1 - 29 / (moonOffset + 1) * ((21 - yearInCycle) / 11));
+            weekdayOffset = (CurrentYear + CurrentYear / 4 + correctedMoonOffset + 2 - century + century / 4) % 7;
+            dayOffset = correctedMoonOffset - weekdayOffset;
 
-            int tmp4, month;
-            // tmp4 ends up as the month number and month as the day of the month, as the DateTime
-            // call uses them. day 3 gives tmp4 = 3 and month = 31, the 31st of March. day 10 gives
-            // tmp4 = 4 and month = 10 + 28 - 31 = 7, the 7th of April.
-            tmp4 = 3 + (day + 40) / 44;
-            month = day + 28 - 31 * (tmp4 / 4);
+            int month, day;
+            // dayOffset 3 gives month 3 and day 31, the 31st of March. dayOffset 10 gives month 4
+            // and day 10 + 28 - 31 = 7, the 7th of April.
+            month = 3 + (dayOffset + 40) / 44;
+            day = dayOffset + 28 - 31 * (month / 4);
 
-            return new DateTime(CurrentYear, tmp4, month);
+            return new DateTime(CurrentYear, month, day);
         }
         #endregion
     }
