@@ -19,8 +19,8 @@ namespace Tallalix.Foundation.Utility
         /// <returns>Radians</returns>
         public static double ConvertDegreesToRadians(double degrees)
         {
-            // The factor is pi / 180, so 180 degrees gives pi.
-            return 0.017453292519943295d * degrees;
+            // 180 degrees give pi.
+            return Math.PI / 180 * degrees;
         }
 
         /// <summary>
@@ -30,8 +30,8 @@ namespace Tallalix.Foundation.Utility
         /// <returns></returns>
         public static double ConvertRadiansToDegrees(double radians)
         {
-            // The factor is 180 / pi, so pi gives 180 degrees.
-            return 57.29577951308232d * radians;
+            // pi gives 180 degrees.
+            return 180 / Math.PI * radians;
         }
 
         #endregion
@@ -74,7 +74,7 @@ namespace Tallalix.Foundation.Utility
         public static double ConvertMilesToKilometer(double miles)
         {
             // 1.609344 km per mile, so 10 miles give 16.09344 km.
-            return miles * (double)1.609344;
+            return miles * 1.609344;
         }
 
         /// <summary>
