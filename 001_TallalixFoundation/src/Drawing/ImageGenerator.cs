@@ -389,7 +389,7 @@ namespace Tallalix.Foundation.Drawing
                 {
                     // Half the overhang is shifted left so the centre of the scaled image lands in
                     // the first 75 columns; for 150x75 the draw starts at x -37.
-                    dx = Convert.ToInt32(( newWidth - newHeight)/2);
+                    dx = (newWidth - newHeight) / 2;
                     dy = 0;
                     dx *= -1;
 
@@ -397,7 +397,7 @@ namespace Tallalix.Foundation.Drawing
                 else
                 {
                     dx = 0;
-                    dy = Convert.ToInt32((newHeight - newWidth) / 2);
+                    dy = (newHeight - newWidth) / 2;
                     dy *= -1;
                 }
 
@@ -454,7 +454,7 @@ namespace Tallalix.Foundation.Drawing
             if (uploadedImage.Width < uploadedImage.Height)
             {
                 //on witch side do we need some space
-                proof = Math.Round(Convert.ToDecimal(Convert.ToDecimal(uploadedImage.Height) / Convert.ToDecimal(uploadedImage.Width)),28); //formatting on 28 digits this the last value witch a proof returns.
+                proof = Math.Round(Convert.ToDecimal(uploadedImage.Height) / Convert.ToDecimal(uploadedImage.Width),28); //formatting on 28 digits this the last value witch a proof returns.
                 // Only exact equality skips the work; any other ratio goes on to cropping.
                 if (proof == ratio)
                 {
@@ -465,16 +465,15 @@ namespace Tallalix.Foundation.Drawing
                 if (actionNeeded)
                 {
                     newWidth = uploadedImage.Width;
-                    newHeight = Convert.ToInt32(Math.Round(Convert.ToDecimal(Convert.ToDecimal(newWidth) * (4m / 3m)), 0));
-                    overhang = Convert.ToInt32(uploadedImage.Height - newHeight);
-                    // overhang / 2 is an integer division done before rounding, so an odd overhang
-                    // of 5 gives 2.
-                    overTopBottom = Convert.ToInt32(Math.Round(Convert.ToDecimal(overhang / 2), 0));
+                    newHeight = Convert.ToInt32(Math.Round(Convert.ToDecimal(newWidth) * (4m / 3m), 0));
+                    overhang = uploadedImage.Height - newHeight;
+                    // An odd overhang of 5 gives 2.
+                    overTopBottom = overhang / 2;
                     // An image shorter than 4/3 of its width keeps its height and is cut at the sides.
                     if (overhang < 0)
                     {
                         newHeight = uploadedImage.Height;
-                        newWidth = Convert.ToInt32(Math.Round(Convert.ToDecimal(Convert.ToDecimal(newHeight) * (3m / 4m)), 0));
+                        newWidth = Convert.ToInt32(Math.Round(Convert.ToDecimal(newHeight) * (3m / 4m), 0));
                         overSide = (uploadedImage.Width - newWidth) / 2;
                         overTopBottom = 0;
                     }
@@ -483,7 +482,7 @@ namespace Tallalix.Foundation.Drawing
             else
             {
                 //proof on which side it should be extended
-                proof = Math.Round(Convert.ToDecimal(Convert.ToDecimal(uploadedImage.Width) / Convert.ToDecimal(uploadedImage.Height)),28); //formatting on 28 digits this the last value witch a proof returns.
+                proof = Math.Round(Convert.ToDecimal(uploadedImage.Width) / Convert.ToDecimal(uploadedImage.Height),28); //formatting on 28 digits this the last value witch a proof returns.
                 if (proof == ratio)
                 {
                     //no formatting needed
@@ -495,15 +494,15 @@ namespace Tallalix.Foundation.Drawing
                     newHeight = uploadedImage.Height;
                     // Landscape images keep their height and take width height*4/3; 800x500 gives
                     // 667x500 and an overhang of 133.
-                    newWidth = Convert.ToInt32(Math.Round(Convert.ToDecimal(Convert.ToDecimal(newHeight) * (4m / 3m)), 0));
-                    overhang = Convert.ToInt32(uploadedImage.Width - newWidth);
-                    overSide = Convert.ToInt32(Math.Round(Convert.ToDecimal(overhang / 2), 0));
+                    newWidth = Convert.ToInt32(Math.Round(Convert.ToDecimal(newHeight) * (4m / 3m), 0));
+                    overhang = uploadedImage.Width - newWidth;
+                    overSide = overhang / 2;
                     // An image narrower than 4:3, a square too, keeps its width and is cut at top
                     // and bottom.
                     if (overhang < 0)
                     {
                         newWidth = uploadedImage.Width;
-                        newHeight = Convert.ToInt32(Math.Round(Convert.ToDecimal(Convert.ToDecimal(newWidth) * (3m / 4m)), 0));
+                        newHeight = Convert.ToInt32(Math.Round(Convert.ToDecimal(newWidth) * (3m / 4m), 0));
                         overTopBottom = (uploadedImage.Height - newHeight) / 2;
                         overSide = 0;
                     }

@@ -390,7 +390,7 @@ namespace Tallalix.Foundation.Globalization
         public static double GetPercentOfHour(int minutes)
         {
             // The inverse direction: 30 minutes give 50 and 15 give 25.
-            return Convert.ToDouble(Convert.ToDouble(minutes) / 60 * 100);
+            return Convert.ToDouble(minutes) / 60 * 100;
         }
 
         /// <summary>
@@ -402,7 +402,7 @@ namespace Tallalix.Foundation.Globalization
         {
             // Turns hundredths of an hour into minutes: 50 gives 30, 25 gives 15, and 1 gives 1
             // (0.6 rounded).
-            return Convert.ToInt32(Math.Round(percent / Convert.ToDouble(100) * Convert.ToDouble(60)));
+            return Convert.ToInt32(Math.Round(percent / 100 * 60));
         }
 
         /// <summary>
@@ -464,7 +464,7 @@ namespace Tallalix.Foundation.Globalization
                 maxDays = 1;
             }
 
-            return Convert.ToDouble(Convert.ToDouble(activeDays) / maxDays) * 100;
+            return activeDays / maxDays * 100;
         }
 
         /// <summary>

@@ -198,9 +198,8 @@ namespace Tallalix.Foundation.Mathematics
       /// <returns>The clear price.</returns>
       public decimal GetClearPriceFromGrossPrice(decimal soldprice, decimal taxRate)
       {
-         // 100/100 is integer 1, so the divisor is 1 + taxRate/100. For example, 119 at a rate of
-         // 19 gives 100.
-         return (soldprice / (100/100 + taxRate / 100));
+         // The divisor is 1 + taxRate/100. For example, 119 at a rate of 19 gives 100.
+         return (soldprice / (1 + taxRate / 100));
       }
              
        /// <summary>
@@ -249,7 +248,7 @@ namespace Tallalix.Foundation.Mathematics
         {
             // A clear price of zero makes the divisor zero and throws DivideByZeroException. For
             // example, gross 119 and clear 100 give 19 / 1, which is 19.
-            return Convert.ToDecimal(((grossPrice - clearPrice) / (clearPrice/100)));
+            return (grossPrice - clearPrice) / (clearPrice/100);
         }
       #endregion Methods
    }
