@@ -51,8 +51,8 @@ namespace Tallalix.Foundation.IO
         /// <summary>
         /// Starts false. CopyFile sets it when it ends or fails, and WaitForFinishCopying polls it.
         /// </summary>
-        private bool __copyIsFinished;
-        private bool __fileOpenForReading = false;
+        private bool _copyIsFinished;
+        private bool _fileOpenForReading = false;
         private StreamWriter _sw = null;
         private StreamReader _sr = null;
 
@@ -94,11 +94,11 @@ namespace Tallalix.Foundation.IO
         {
             // Each OpenFile uses only one of reader and writer. This flag tells CloseFile which
             // one to close.
-            __fileOpenForReading = (forWriting == false ? true : false);
+            _fileOpenForReading = (forWriting == false ? true : false);
 
             try
             {
-                if(__fileOpenForReading == true)
+                if(_fileOpenForReading == true)
                     _sr = new System.IO.StreamReader(filename);
                 else
                     _sw = new System.IO.StreamWriter(filename, append);
@@ -116,7 +116,7 @@ namespace Tallalix.Foundation.IO
         {
             try
             {
-                if (__fileOpenForReading == true)
+                if (_fileOpenForReading == true)
                 {
                     this._sr.Close();
                     this._sr.Dispose();
@@ -263,7 +263,7 @@ namespace Tallalix.Foundation.IO
         /// </summary>
         public void WaitForFinishCopying()
         {
-            while (__copyIsFinished == false)
+            while (_copyIsFinished == false)
                 Thread.Sleep(100);
         }
 
@@ -278,7 +278,7 @@ namespace Tallalix.Foundation.IO
         {
             FileStream source = null;
             FileStream target = null;
-            __copyIsFinished = false;
+            _copyIsFinished = false;
 
             try
             {
@@ -293,17 +293,17 @@ namespace Tallalix.Foundation.IO
                 byte[] bytebuffer = new byte[bufferSize + 1];
                 int readBytes = 0;
                 long readAllBytes = 0;
-                long hAllByte = source.Length;
+                long sourceLength = source.Length;
                 int lastByte = 0;
 
                 //Loop until we have reached the file length.
                 while (true)
                 {
                     //"Before Reading bits" of File
-                    if (readAllBytes >= (hAllByte - bufferSize))
+                    if (readAllBytes >= (sourceLength - bufferSize))
                     {
                         //"Read last bit" of File
-                        lastByte = Convert.ToInt32(hAllByte - readAllBytes);
+                        lastByte = Convert.ToInt32(sourceLength - readAllBytes);
                         // The last read takes the remaining bytes, at most bufferSize, so the int
                         // conversion fits. Example: 2500 bytes with bufferSize 1000 are copied as
                         // 1000, 1000, then 500. An empty source comes straight here and writes
@@ -316,7 +316,7 @@ namespace Tallalix.Foundation.IO
                         target.Close();
 
                         //Get Ready for Exit
-                        __copyIsFinished = true;
+                        _copyIsFinished = true;
                         if (FileCopyFinish != null)
                             FileCopyFinish(new FileCopyFinishEventArgs(true, fiSource.FullName, "Datei wurde erfolgreich übertragen."));
                         return true;
@@ -330,7 +330,7 @@ namespace Tallalix.Foundation.IO
                         target.Write(bytebuffer, 0, readBytes);
 
                         // Exe Event FileCopyResponse with progress new bit and all bytes
-                        __copyIsFinished = false;
+                        _copyIsFinished = false;
                         // Reports this chunk's size and the total copied before it. The final
                         // chunk is reported only through FileCopyFinish.
                         if (FileCopyResponse != null)
@@ -349,7 +349,7 @@ namespace Tallalix.Foundation.IO
                     source.Close();
                 if (target != null)
                     target.Close();
-                __copyIsFinished = true;
+                _copyIsFinished = true;
                 if (FileCopyFinish != null)
                     FileCopyFinish(new FileCopyFinishEventArgs(false, "", "ERROR: " + exc.Message));
                 return false;
