@@ -52,9 +52,9 @@ namespace Tallalix.Foundation.PluginBase
         {
             // Each static helper builds a fresh provider, so the file's existence is checked on
             // every call.
-            PluginProvider commander = new PluginProvider(fileName);
+            PluginProvider provider = new PluginProvider(fileName);
 
-            return (T)commander.Load<T>(typeName);
+            return (T)provider.Load<T>(typeName);
         }
 
         /// <summary>
@@ -65,9 +65,9 @@ namespace Tallalix.Foundation.PluginBase
         /// <returns></returns>
         public static IPlugin LoadPlugin(String fileName, string typeName)
         {
-            PluginProvider commander = new PluginProvider(fileName);
+            PluginProvider provider = new PluginProvider(fileName);
 
-            return (IPlugin)commander.Load<IPlugin>(typeName);
+            return (IPlugin)provider.Load<IPlugin>(typeName);
         }
 
         /// <summary>
@@ -78,9 +78,9 @@ namespace Tallalix.Foundation.PluginBase
         /// <returns></returns>
         public static IPluginPrint LoadPrintPlugin(String fileName, string typeName)
         {
-            PluginProvider commander = new PluginProvider(fileName);
+            PluginProvider provider = new PluginProvider(fileName);
 
-            return (IPluginPrint)commander.Load<IPluginPrint>(typeName);
+            return (IPluginPrint)provider.Load<IPluginPrint>(typeName);
         }
 
         /// <summary>
@@ -91,9 +91,9 @@ namespace Tallalix.Foundation.PluginBase
         /// <returns></returns>
         public static IPluginWindowForm LoadWindowFormPlugin(String fileName, string typeName)
         {
-            PluginProvider commander = new PluginProvider(fileName);
+            PluginProvider provider = new PluginProvider(fileName);
 
-            return (IPluginWindowForm)commander.Load<IPluginWindowForm>(typeName);
+            return (IPluginWindowForm)provider.Load<IPluginWindowForm>(typeName);
         }
 
         /// <summary>
@@ -332,12 +332,12 @@ namespace Tallalix.Foundation.PluginBase
             //
             // Prüfen ob eine gewünschte Objektklasse gefunden wurde.
             Type typeLoaded = null;
-            foreach (Type type2 in typeNames)
+            foreach (Type assemblyType in typeNames)
             {
                 // Unlike Load<T>, this match is case-sensitive and only trims spaces.
-                if (type2.Name.Trim() == typename.Trim())
+                if (assemblyType.Name.Trim() == typename.Trim())
                 {
-                    typeLoaded = type2;
+                    typeLoaded = assemblyType;
                     break;
                 }
             }
@@ -345,9 +345,9 @@ namespace Tallalix.Foundation.PluginBase
             #endregion
 
             // Erzeugen ein Objekt von der Klasse und gib eine Referenz zurück.
-            Object charting = Activator.CreateInstance(typeLoaded);
+            Object pluginClass = Activator.CreateInstance(typeLoaded);
             // 'as' yields null instead of throwing when the type does not implement IPlugin.
-            component = charting as IPlugin;
+            component = pluginClass as IPlugin;
 
             return component;
         }
