@@ -54,7 +54,7 @@ namespace Tallalix.Foundation.PluginBase
             // every call.
             PluginProvider provider = new PluginProvider(fileName);
 
-            return (T)provider.Load<T>(typeName);
+            return provider.Load<T>(typeName);
         }
 
         /// <summary>
@@ -67,7 +67,7 @@ namespace Tallalix.Foundation.PluginBase
         {
             PluginProvider provider = new PluginProvider(fileName);
 
-            return (IPlugin)provider.Load<IPlugin>(typeName);
+            return provider.Load<IPlugin>(typeName);
         }
 
         /// <summary>
@@ -80,7 +80,7 @@ namespace Tallalix.Foundation.PluginBase
         {
             PluginProvider provider = new PluginProvider(fileName);
 
-            return (IPluginPrint)provider.Load<IPluginPrint>(typeName);
+            return provider.Load<IPluginPrint>(typeName);
         }
 
         /// <summary>
@@ -93,7 +93,7 @@ namespace Tallalix.Foundation.PluginBase
         {
             PluginProvider provider = new PluginProvider(fileName);
 
-            return (IPluginWindowForm)provider.Load<IPluginWindowForm>(typeName);
+            return provider.Load<IPluginWindowForm>(typeName);
         }
 
         /// <summary>
@@ -127,7 +127,7 @@ namespace Tallalix.Foundation.PluginBase
         /// <returns>Klassenobjekt</returns>
         public IPluginWindowForm LoadWindowForm(string typeName)
         {
-            return (IPluginWindowForm)this.Load<IPluginWindowForm>(typeName);
+            return this.Load<IPluginWindowForm>(typeName);
         }
 
 
