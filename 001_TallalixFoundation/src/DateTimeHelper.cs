@@ -91,12 +91,12 @@ namespace Tallalix.Foundation
       public static DateTime ParseByFormat(string date, string format)
       {
          // This removes the digits from the format, which leaves its letters and separators.
-         string formatSeperators = StringExtensions.CleanFromCharacters(format, "0123456789");
-         string dateSeperators = StringExtensions.CleanFromCharacters(date, formatSeperators);
+         string formatCharacters = StringExtensions.CleanFromCharacters(format, "0123456789");
+         string dateDigits = StringExtensions.CleanFromCharacters(date, formatCharacters);
 
          // Input that does not pass the numeric check after cleaning returns DateTime.MinValue
          // rather than throwing.
-         if (!StringExtensions.IsNumeric(dateSeperators))
+         if (!StringExtensions.IsNumeric(dateDigits))
          {
             return new DateTime();
          }
