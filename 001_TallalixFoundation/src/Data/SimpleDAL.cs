@@ -9,7 +9,7 @@ namespace Tallalix.Foundation.Data
         #region Members
         private IDbConnection _idbcon;
         private DALSettings _dbcfg;
-        private string _connection;
+        private string _connectionString;
         private int _commandtimeout;
         #endregion Members
         #region Constructors
@@ -20,7 +20,7 @@ namespace Tallalix.Foundation.Data
         public SimpleDAL(DALSettings dbConfig)
         {
             _dbcfg = dbConfig;
-            _connection = dbConfig.ConnectionString;
+            _connectionString = dbConfig.ConnectionString;
             // -1 means no override: every execute method only applies the timeout when it is
             // at least one second, leaving the provider default.
             _commandtimeout = -1;
@@ -78,7 +78,7 @@ namespace Tallalix.Foundation.Data
                     // open, so the provider must be registered with DbProviderFactories.
                     DbProviderFactory dbprov = System.Data.Common.DbProviderFactories.GetFactory(_dbcfg.ProviderName);
                     IDbConnection dbConnection = dbprov.CreateConnection();
-                    dbConnection.ConnectionString = _connection;
+                    dbConnection.ConnectionString = _connectionString;
                     dbConnection.Open();
                     // The field is assigned only after Open succeeds, so a failed open leaves the
                     // previous connection object in place.
@@ -153,7 +153,7 @@ namespace Tallalix.Foundation.Data
             // caller's command is left as it was, also when the execution fails.
             IDbConnection lastconnection = cmd.Connection;
             int timeout = cmd.CommandTimeout;
-            // IDbCommand.CommandTimeout counts seconds, so the milliseconds are passed as seconds.
+            // IDbCommand.CommandTimeout counts seconds, so the timeout is passed in seconds.
             if (CommandTimeoutInSeconds > 0)
                 cmd.CommandTimeout = CommandTimeoutInSeconds;
             cmd.Connection = this._idbcon;
