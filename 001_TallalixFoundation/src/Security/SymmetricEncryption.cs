@@ -235,8 +235,7 @@ namespace Tallalix.Foundation.Security
         byte[] Decrypted = this.Decrypt(bytesBuff, saltBuff, vectorBuff);
             
         // convert into a string and return it
-        var result =  Encoding.UTF8.GetString(Decrypted);
-        return result;
+        return Encoding.UTF8.GetString(Decrypted);
         }
         
         

@@ -147,7 +147,7 @@ namespace Tallalix.Foundation.SystemLayer
             {
                // The value is joined directly, with no separator. Callers that extend list
                // variables must supply their own separator, e.g. ";C:\Tools".
-               values += @value;
+               values += value;
             }
 
             // The write uses the key as the caller supplied it, not the casing of the matched

@@ -27,7 +27,6 @@ namespace Tallalix.Foundation.Utility
         /// <returns>the generated string</returns>
         public static string GenerateRandomString(int length, bool withSpecialChars)
         {
-            string result = string.Empty;
             StringBuilder builder = new StringBuilder();
             string charBase = "1234567890ABCDEFGHIJKLMNOPQRSTUVWXYZabcdefghijklmnopqrstuvw";
             if(withSpecialChars)
