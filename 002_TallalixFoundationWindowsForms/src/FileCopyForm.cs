@@ -277,7 +277,7 @@ namespace Tallalix.Foundation.Windows.Forms
 			if (lblSize.InvokeRequired == true)
 			{
 				// Create a delegate and invoke it.
-				SetFileTextCallback d = new SetFileTextCallback(ThreadSafe_SetSizeText);
+				SetSizeTextCallback d = new SetSizeTextCallback(ThreadSafe_SetSizeText);
 				object[] pList = { text };
 				this.BeginInvoke(d, pList);
 			}
