@@ -22,7 +22,7 @@ namespace Tallalix.Foundation.Windows.Forms
 
 		bool _moveFiles;
 
-		double _sourceFileSize;
+		double _totalFileSize;
 		double _copiedFileSize;
 
 		/// SetProgressBar Delegate.
@@ -101,14 +101,14 @@ namespace Tallalix.Foundation.Windows.Forms
 			if (_cancelled)
 			{ throw new OperationCanceledException(); }
 
-			ThreadSafe_SetProgressBarStep(Convert.ToInt32(args.CurrentPackageSize / ((long)_sourceFileSize / int.MaxValue + 1)));
+			ThreadSafe_SetProgressBarStep(Convert.ToInt32(args.CurrentPackageSize / ((long)_totalFileSize / int.MaxValue + 1)));
 
 			System.Text.StringBuilder sb = new System.Text.StringBuilder();
 			sb.Append(Measure.ConvertBytes(args.CurrentSize, ByteFormat.Kilobytes, 2).ToString());
 			sb.Append(" KB / ");
-			// _sourceFileSize is the total of all files, so the right-hand figure is for the whole
+			// _totalFileSize is the total of all files, so the right-hand figure is for the whole
 			// job, not for the current file.
-			sb.Append(Measure.ConvertBytes(_sourceFileSize, ByteFormat.Kilobytes, 2).ToString());
+			sb.Append(Measure.ConvertBytes(_totalFileSize, ByteFormat.Kilobytes, 2).ToString());
 			sb.Append(" KB");
 
 			ThreadSafe_SetSizeText(sb.ToString());
@@ -352,7 +352,7 @@ namespace Tallalix.Foundation.Windows.Forms
 			}
 
 			ThreadSafe_SetProgressBar(totalSize);
-			_sourceFileSize = Convert.ToDouble(totalSize);
+			_totalFileSize = Convert.ToDouble(totalSize);
 
 			foreach (var item in _files)
 			{
