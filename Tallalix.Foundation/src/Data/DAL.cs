@@ -77,8 +77,7 @@ namespace Tallalix.Foundation.Data
 
         public static DAL FromConnectionString(string connectionString)
         {
-            DAL dal = new DAL(UdlParser.ParseConnectionString(connectionString));
-            return dal;
+            return new DAL(UdlParser.ParseConnectionString(connectionString));
         }
      
         public DALSettings Settings

@@ -424,9 +424,8 @@ namespace Tallalix.Foundation.Globalization
             // DateTime.Now yields local wall-clock seconds since the epoch. Convert.ToInt32 rounds
             // to the nearest second and throws OverflowException once the span passes
             // Int32.MaxValue seconds, about 68 years either side of the epoch.
-            DateTime d1 = new DateTime(1970, 1, 1);
-            DateTime d2 = choosenDate;
-            TimeSpan elapsed = new TimeSpan(d2.Ticks - d1.Ticks);
+            DateTime epoch = new DateTime(1970, 1, 1);
+            TimeSpan elapsed = new TimeSpan(choosenDate.Ticks - epoch.Ticks);
             return Convert.ToInt32(elapsed.TotalSeconds);
         }
 
